@@ -1,0 +1,304 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Glass;
+
+namespace VMRClient_V2
+{
+    public partial class MessageWindow : C1.Win.C1Ribbon.C1RibbonForm
+    {
+        /// <summary>
+        /// Static so the static click handlers can reach the form. Each ShowBox call replaces it,
+        /// so ViewError always acts on the most recently created dialog.
+        /// </summary>
+        private static MessageWindow newWindow;
+        /// <summary>
+        /// Written only by buttonClick and read once ShowDialog returns; one value is shared by
+        /// every ShowBox call.
+        /// </summary>
+        private static DialogResult ReturnValue;
+
+
+        public MessageWindow()
+        {
+            InitializeComponent();
+        }
+
+        internal static DialogResult ShowBox(string MessageText, string Caption, MessageBoxButtons messageBoxButtons,
+            MessageBoxIcon icon)
+        {
+            newWindow = new MessageWindow();
+            newWindow.Text = Caption;
+            newWindow.Label1.Text = MessageText;
+            //create buttons based off of the messageBoxButtons supplied in the constructor.
+            switch (messageBoxButtons)
+            {
+                // Any value other than OK, OKCancel or YesNo adds no buttons.
+                case MessageBoxButtons.OK:
+                    var glassButton = new GlassButton
+                    {
+                        DialogResult = DialogResult.OK,
+                        Text = "OK",
+                        GlowColor = Color.Orange
+                    };
+                    glassButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton);
+                    break;
+                case MessageBoxButtons.OKCancel:
+                    var glassButton1 = new GlassButton
+                    {
+                        DialogResult = DialogResult.OK,
+                        Text = "OK",
+                        GlowColor = Color.Orange
+                    };
+                    glassButton1.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton1);
+                    // The panel flows right to left, so child index 0 sits rightmost. After both
+                    // SetChildIndex calls, Cancel (index 0) is at the right edge and OK (index 1)
+                    // is to its left. The same order holds for Yes and No below.
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton1, 1);
+                    var glassButton2 = new GlassButton
+                    {
+                        DialogResult = DialogResult.Cancel,
+                        Text = "Cancel",
+                        GlowColor = Color.Orange
+                    };
+                    glassButton2.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton2);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton2, 0);
+                    break;
+                case MessageBoxButtons.YesNo:
+                    var glassButton3 = new GlassButton
+                    {
+                        DialogResult = DialogResult.Yes,
+                        Text = "Yes",
+                        GlowColor = Color.Orange
+                    };
+                    glassButton3.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton3);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton3, 1);
+                    var glassButton4 = new GlassButton
+                    {
+                        DialogResult = DialogResult.No,
+                        Text = "No",
+                        GlowColor = Color.Orange
+                    };
+                    glassButton4.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton4);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton4, 0);
+                    break;
+            }
+
+            //pick the correct image for the icon
+            switch (icon)
+            {
+                // Because of the shared values, Hand and Stop match the Error case and Asterisk
+                // matches Information. None, Exclamation and Warning fall through to the default
+                // Error image.
+                case MessageBoxIcon.Information:
+                    newWindow.pictureBox1.Image = Properties.Resources.Info;
+                    break;
+                case MessageBoxIcon.Error:
+                    newWindow.pictureBox1.Image = Properties.Resources.Error_large;
+                    break;
+                case MessageBoxIcon.Question:
+                    newWindow.pictureBox1.Image = Properties.Resources.Help_and_Support;
+                    break;
+                case MessageBoxIcon.ConectionSuccessful:
+                    newWindow.pictureBox1.Image = Properties.Resources.Database_connected;
+                    break;
+                case MessageBoxIcon.ConnectionError:
+                    newWindow.pictureBox1.Image = Properties.Resources.Database_error;
+                    break;
+                default:
+                    newWindow.pictureBox1.Image = Properties.Resources.Error_large;
+                    break;
+            }
+
+            //display the form.
+            newWindow.ShowDialog();
+            return ReturnValue;
+        }
+
+        internal static DialogResult ShowBox(string MessageText, string ErrorMessage, string Caption, MessageBoxButtons messageBoxButtons,
+            MessageBoxIcon icon)
+        {
+            newWindow = new MessageWindow();
+            newWindow.Text = Caption;
+            newWindow.Label1.Text = MessageText;
+            newWindow.Label2.Text = ErrorMessage;
+            // Both buttons are created up front, but only the OK case adds them to the panel.
+            var button1 = new GlassButton();
+            var errorButton = new GlassButton();
+            //create buttons based off of the messageBoxButtons supplied in the constructor.
+            switch (messageBoxButtons)
+            {
+                // Only this case adds the View Error button. With OKCancel or YesNo, Label2 holds
+                // ErrorMessage but stays hidden. View Error has no DialogResult and is wired to
+                // ViewError rather than buttonClick, so it enlarges the window without setting
+                // ReturnValue.
+                case MessageBoxButtons.OK:
+                    errorButton.Text = "View Error";
+                    errorButton.GlowColor = Color.Orange;
+                    errorButton.Click += ViewError;
+                    newWindow.flowLayoutPanel1.Controls.Add(errorButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(errorButton, 1);
+
+                    button1.DialogResult = DialogResult.OK;
+                    button1.Text = "OK";
+                    button1.GlowColor = Color.Orange;
+                    button1.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(button1);
+                    // OK takes index 0 and so sits rightmost, with View Error to its left.
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(button1, 0);
+                    break;
+                case MessageBoxButtons.OKCancel:
+                    var glassButton3 = new GlassButton();
+                    glassButton3.DialogResult = DialogResult.OK;
+                    glassButton3.Text = "OK";
+                    glassButton3.GlowColor = Color.Orange;
+                    glassButton3.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton3);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton3, 1);
+                    var glassButton4 = new GlassButton();
+                    glassButton4.DialogResult = DialogResult.Cancel;
+                    glassButton4.Text = "Cancel";
+                    glassButton4.GlowColor = Color.Orange;
+                    glassButton4.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton4);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton4, 0);
+                    break;
+                case MessageBoxButtons.YesNo:
+                    var glassButton1 = new GlassButton();
+                    glassButton1.DialogResult = DialogResult.Yes;
+                    glassButton1.Text = "Yes";
+                    glassButton1.GlowColor = Color.Orange;
+                    glassButton1.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton1);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton1, 1);
+                    var glassButton2 = new GlassButton();
+                    glassButton2.DialogResult = DialogResult.No;
+                    glassButton2.Text = "No";
+                    glassButton2.GlowColor = Color.Orange;
+                    glassButton2.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(glassButton2);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton2, 0);
+                    break;
+            }
+
+            //pick the correct image for the icon
+            switch (icon)
+            {
+                // Same mapping as in the first overload; keep the two switches in step.
+                case MessageBoxIcon.Information:
+                    newWindow.pictureBox1.Image = Properties.Resources.Info;
+                    break;
+                case MessageBoxIcon.Error:
+                    newWindow.pictureBox1.Image = Properties.Resources.Error_large;
+                    break;
+                case MessageBoxIcon.Question:
+                    newWindow.pictureBox1.Image = Properties.Resources.Help_and_Support;
+                    break;
+                case MessageBoxIcon.ConectionSuccessful:
+                    newWindow.pictureBox1.Image = Properties.Resources.Database_connected;
+                    break;
+                case MessageBoxIcon.ConnectionError:
+                    newWindow.pictureBox1.Image = Properties.Resources.Database_error;
+                    break;
+                default:
+                    newWindow.pictureBox1.Image = Properties.Resources.Error_large;
+                    break;
+            }
+
+            //display the form.
+            newWindow.ShowDialog();
+            return ReturnValue;
+        }
+
+        private static void buttonClick(object sender, EventArgs e)
+        {
+            // Only GlassButtons subscribe to this handler, so the cast holds. The button's
+            // DialogResult becomes the value ShowBox returns.
+            ReturnValue = ((GlassButton)sender).DialogResult;
+        }
+
+        /// <summary>
+        /// Sets an absolute height, so clicking View Error again changes nothing further.
+        /// </summary>
+        private static void ViewError(object sender, EventArgs e)
+        {
+            // flowLayoutPanel1 is anchored to the bottom, so it moves down as far as the window
+            // grows. That clears the space Label2 needs, which runs from y 61 to 156 in client
+            // coordinates.
+            newWindow.Height = 245;
+            newWindow.Label2.Visible = true;
+        }
+
+        /// <summary>
+        /// Inside this class this enum hides System.Windows.Forms.MessageBoxIcon, so both ShowBox
+        /// overloads take this type and outside callers name it MessageWindow.MessageBoxIcon.
+        /// Aliases share values: Error, Hand and Stop are all 0x10, Warning equals Exclamation and
+        /// Asterisk equals Information. ConnectionError is 0x40 + 4 = 0x44 and ConectionSuccessful
+        /// is 0x45, which keeps them clear of the other values.
+        /// </summary>
+        public enum MessageBoxIcon
+        {
+            /// <summary>
+            ///     The message box contains no symbols.
+            /// </summary>
+            None = 0,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of a white X in a circle with a red background.
+            /// </summary>
+            Error = Hand,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of white X in a circle with a red background.
+            /// </summary>
+            Hand = 0x10,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of white X in a circle with a red background.
+            /// </summary>
+            Stop = 0x10,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of a question mark in a circle.
+            /// </summary>
+            Question = 0x20,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of an exclamation point in a triangle with a yellow background.
+            /// </summary>
+            Exclamation = 0x30,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of an exclamation point in a triangle with a yellow background.
+            /// </summary>
+            Warning = Exclamation,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of a lowercase letter i in a circle.
+            /// </summary>
+            Information = 0x40,
+
+            /// <summary>
+            ///     The message box contains a symbol consisting of a lowercase letter i in a circle.
+            /// </summary>
+            Asterisk = Information,
+
+            /// <summary>
+            ///     The message box icon shows a Database connection error.
+            /// </summary>
+            ConnectionError = Asterisk + 4,
+
+            /// <summary>
+            ///     The message box icon shows a successful Database connection.
+            /// </summary>
+            ConectionSuccessful = Asterisk + 5,
+        }
+
+        
+    }
+}
