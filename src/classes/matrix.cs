@@ -485,7 +485,7 @@ namespace VMRClient_V2.classes
         {
             if (strIn.Length >= iLength)
             {
-                return Right(strIn, 5);
+                return Right(strIn, iLength);
             }
             else
             {

@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Data.SqlClient;
+
+namespace VMRClient_V2
+{
+    /// <summary>
+    /// Create-a-batch screen. The batch number is the one Matrix.GetNextBatch gives when the screen
+    /// opens; each Add saves one item of it. The first item also creates the tbl_batch row and
+    /// moves tbl_settings.BatchNumber on, every item moves tbl_settings.Barcode on.
+    /// </summary>
+    public class AddNewBatch : UserControl
+    {
+        private Label label4;
+        private Panel panel1;
+        private Label label3;
+        private mRibbon.RibbonItem ribbonItem1;
+        private Panel panel2;
+        private TextBox txtAppNo;
+        private TextBox txtPageCount;
+        private TextBox txtAmendment;
+        private mRibbon.RibbonButton btnAdd;
+        private DataGridView dgvItems;
+        private readonly Form1.delegatecall pointer;
+        private readonly List<TextBox> captureBoxes = new List<TextBox>();
+        private readonly classes.Matrix matrix = new classes.Matrix();
+        private readonly string batch;
+
+        public AddNewBatch(Form1.delegatecall pointer)
+        {
+            this.pointer = pointer;
+            batch = classes.Matrix.GetNextBatch();
+            InitializeComponent();
+            label3.Text = Properties.Settings.Default.BatchDesc + " Number: " + batch;
+        }
+
+        private void InitializeComponent()
+        {
+            label4 = new Label();
+            panel1 = new Panel();
+            label3 = new Label();
+            ribbonItem1 = new mRibbon.RibbonItem();
+            panel2 = new Panel();
+            btnAdd = new mRibbon.RibbonButton();
+            dgvItems = new DataGridView();
+            panel1.SuspendLayout();
+            ((ISupportInitialize)(ribbonItem1)).BeginInit();
+            ((ISupportInitialize)(dgvItems)).BeginInit();
+            SuspendLayout();
+            //
+            // label4
+            //
+            label4.AutoSize = true;
+            label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            label4.ForeColor = Color.FromArgb(64, 64, 64);
+            label4.Location = new Point(8, 12);
+            label4.Name = "label4";
+            label4.Text = "Create " + Properties.Settings.Default.BatchDesc;
+            //
+            // panel1
+            //
+            panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            panel1.BackColor = Color.WhiteSmoke;
+            panel1.BorderStyle = BorderStyle.FixedSingle;
+            panel1.Controls.Add(dgvItems);
+            panel1.Controls.Add(btnAdd);
+            panel1.Controls.Add(panel2);
+            panel1.Controls.Add(ribbonItem1);
+            panel1.Controls.Add(label3);
+            panel1.Location = new Point(14, 54);
+            panel1.Name = "panel1";
+            panel1.Size = new Size(637, 391);
+            //
+            // label3
+            //
+            label3.BackColor = Color.Silver;
+            label3.Dock = DockStyle.Top;
+            label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            label3.Name = "label3";
+            label3.Size = new Size(635, 29);
+            label3.TextAlign = ContentAlignment.MiddleLeft;
+            //
+            // ribbonItem1
+            //
+            ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            ribbonItem1.BackColor = Color.Silver;
+            ribbonItem1.Cursor = Cursors.Hand;
+            ribbonItem1.Image = Properties.Resources.Close_Window;
+            ribbonItem1.Location = new Point(606, 0);
+            ribbonItem1.Name = "ribbonItem1";
+            ribbonItem1.Size = new Size(29, 29);
+            ribbonItem1.TabStop = false;
+            ribbonItem1.Click += new EventHandler(ribbonItem1_Click);
+            //
+            // panel2: the fixed inputs, then one per capture item
+            //
+            panel2.AutoScroll = true;
+            panel2.Location = new Point(0, 30);
+            panel2.Name = "panel2";
+            panel2.Size = new Size(300, 270);
+            txtAppNo = AddInput("txtAppNo", "Application No:");
+            txtPageCount = AddInput("txtPageCount", "Page Count:");
+            txtAmendment = AddInput("txtAmendment", "Amendment:");
+            txtAmendment.Text = "0";
+            LoadCaptureItems();
+            //
+            // dgvItems
+            //
+            dgvItems.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            dgvItems.AllowUserToAddRows = false;
+            dgvItems.AllowUserToDeleteRows = false;
+            dgvItems.ReadOnly = true;
+            dgvItems.RowHeadersVisible = false;
+            dgvItems.BackgroundColor = Color.White;
+            dgvItems.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            dgvItems.Location = new Point(306, 36);
+            dgvItems.Name = "dgvItems";
+            dgvItems.Size = new Size(322, 264);
+            //
+            // btnAdd
+            //
+            btnAdd.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            btnAdd.Image = Properties.Resources.AddInfo;
+            btnAdd.ImageAlign = ContentAlignment.TopCenter;
+            btnAdd.Location = new Point(10, 304);
+            btnAdd.Name = "btnAdd";
+            btnAdd.Padding = new Padding(2);
+            btnAdd.Size = new Size(78, 72);
+            btnAdd.Text = "Add Item";
+            btnAdd.TextAlign = ContentAlignment.BottomCenter;
+            btnAdd.Click += new EventHandler(btnAdd_Click);
+            //
+            // AddNewBatch
+            //
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
+            Controls.Add(label4);
+            Controls.Add(panel1);
+            Name = "AddNewBatch";
+            Size = new Size(659, 457);
+            panel1.ResumeLayout(false);
+            ((ISupportInitialize)(ribbonItem1)).EndInit();
+            ((ISupportInitialize)(dgvItems)).EndInit();
+            ResumeLayout(false);
+            PerformLayout();
+        }
+
+        /// <summary>Adds a label and a text box as the next row of panel2.</summary>
+        private TextBox AddInput(string name, string caption)
+        {
+            int y = 8 + panel2.Controls.Count / 2 * 26;
+            panel2.Controls.Add(new Label { AutoSize = true, Location = new Point(6, y + 3), Text = caption });
+            var box = new TextBox { Name = name, Location = new Point(120, y), Size = new Size(160, 20) };
+            panel2.Controls.Add(box);
+            return box;
+        }
+
+        /// <summary>
+        /// One input per capture item that is switched on, in DisplayOrder. Column 1 of
+        /// tbl_captureItems names the tbl_main column the value goes to; the box keeps it in Tag.
+        /// </summary>
+        private void LoadCaptureItems()
+        {
+            try
+            {
+                DataTable dt = Query("select * from tbl_captureItems where Capture=1 order by DisplayOrder", null);
+                foreach (DataRow row in dt.Rows)
+                {
+                    string column = row[1].ToString();
+                    TextBox box = AddInput("txt_" + column, column + ":");
+                    box.Tag = column;
+                    captureBoxes.Add(box);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageWindow.ShowBox("The capture items could not be loaded.", ex.Message, "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Error);
+            }
+        }
+
+        private static DataTable Query(string sql, string batch)
+        {
+            using (SqlConnection cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+            {
+                SqlCommand command = new SqlCommand(sql, cn);
+                if (batch != null)
+                {
+                    command.Parameters.AddWithValue("@batch", batch);
+                }
+                DataTable dt = new DataTable();
+                new SqlDataAdapter(command).Fill(dt);
+                return dt;
+            }
+        }
+
+        private void btnAdd_Click(object sender, EventArgs e)
+        {
+            int pageCount, amendment;
+            if (txtAppNo.Text.Trim().Length == 0)
+            {
+                MessageWindow.ShowBox("Please enter an application number.", "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Exclamation);
+                return;
+            }
+            if (!matrix.IsNumber(txtPageCount.Text.Trim()) || !int.TryParse(txtPageCount.Text.Trim(), out pageCount))
+            {
+                MessageWindow.ShowBox("The page count must be a number.", "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Exclamation);
+                return;
+            }
+            if (!int.TryParse(txtAmendment.Text.Trim().Length == 0 ? "0" : txtAmendment.Text.Trim(), out amendment))
+            {
+                MessageWindow.ShowBox("The amendment must be a number.", "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Exclamation);
+                return;
+            }
+            string barcode = classes.Matrix.GetBarcode();
+            try
+            {
+                SaveItem(barcode, pageCount, amendment);
+            }
+            catch (Exception ex)
+            {
+                MessageWindow.ShowBox("The item could not be saved.", ex.Message, "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Error);
+                return;
+            }
+            txtAppNo.Text = "";
+            txtPageCount.Text = "";
+            txtAmendment.Text = "0";
+            foreach (TextBox box in captureBoxes)
+            {
+                box.Text = "";
+            }
+            LoadItems();
+            pointer?.Invoke();
+            txtAppNo.Focus();
+        }
+
+        private void SaveItem(string barcode, int pageCount, int amendment)
+        {
+            using (SqlConnection cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+            {
+                cn.Open();
+                SqlCommand check = new SqlCommand("select count(*) from tbl_batch where Batch=@batch", cn);
+                check.Parameters.AddWithValue("@batch", batch);
+                if (Convert.ToInt32(check.ExecuteScalar()) == 0)
+                {
+                    SqlCommand addBatch = new SqlCommand("INSERT INTO tbl_batch (Batch,Submitted,DateAdded,Status) VALUES (@batch,0,@now,0); UPDATE tbl_settings SET BatchNumber=BatchNumber+1", cn);
+                    addBatch.Parameters.AddWithValue("@batch", batch);
+                    addBatch.Parameters.AddWithValue("@now", DateTime.Now);
+                    addBatch.ExecuteNonQuery();
+                }
+                // Capture column names come from tbl_captureItems, so they are bracketed into the
+                // column list; their values are parameters like the rest.
+                string columns = "Barcode,Batch,AppNo,Amendment,PageCount,DateEntered";
+                string values = "@barcode,@batch,@appNo,@amendment,@pageCount,@now";
+                SqlCommand insert = new SqlCommand();
+                for (int i = 0; i < captureBoxes.Count; i++)
+                {
+                    columns += ",[" + captureBoxes[i].Tag.ToString().Replace("]", "]]") + "]";
+                    values += ",@c" + i;
+                    insert.Parameters.AddWithValue("@c" + i, captureBoxes[i].Text);
+                }
+                insert.CommandText = "INSERT INTO tbl_main (" + columns + ") VALUES (" + values + "); UPDATE tbl_settings SET Barcode=Barcode+1";
+                insert.Connection = cn;
+                insert.Parameters.AddWithValue("@barcode", barcode);
+                insert.Parameters.AddWithValue("@batch", batch);
+                insert.Parameters.AddWithValue("@appNo", txtAppNo.Text.Trim());
+                insert.Parameters.AddWithValue("@amendment", amendment);
+                insert.Parameters.AddWithValue("@pageCount", pageCount);
+                insert.Parameters.AddWithValue("@now", DateTime.Now);
+                insert.ExecuteNonQuery();
+            }
+        }
+
+        private void LoadItems()
+        {
+            try
+            {
+                dgvItems.DataSource = Query("SELECT Barcode,AppNo,PageCount,Amendment,DateEntered FROM tbl_main WHERE Batch=@batch ORDER BY Barcode", batch);
+            }
+            catch (Exception ex)
+            {
+                MessageWindow.ShowBox("The items could not be listed.", ex.Message, "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Error);
+            }
+        }
+
+        private void ribbonItem1_Click(object sender, EventArgs e)
+        {
+            CloseWindow();
+        }
+
+        private void CloseWindow()
+        {
+            var cb = new Controls.navigation2();
+            cb.Visible = true;
+            cb.Dock = DockStyle.Fill;
+            Parent.Controls.Add(cb);
+            GC.Collect();
+            Dispose();
+            classes.Matrix.HighlightButton("ribbonButton9");
+        }
+    }
+}

@@ -1,0 +1,256 @@
+using System;
+using System.ComponentModel;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace VMRClient_V2
+{
+    /// <summary>
+    /// Client settings screen: the mail client and its addresses, the SMTP account and the MAPI
+    /// profile. It also tests the connection to the VMR database.
+    /// </summary>
+    public class Configuration : UserControl
+    {
+        /// <summary>MailClient values in the order of cbMailClient's items, as Form1.BuildEmail reads them.</summary>
+        private static readonly int[] MailClients = { 1, 2, 4 };
+        private Label label4;
+        private Panel panel1;
+        private Panel panel2;
+        private Label label3;
+        private mRibbon.RibbonItem ribbonItem1;
+        private mRibbon.RibbonButton btnSave;
+        private mRibbon.RibbonButton btnTestConnection;
+        private ComboBox cbMailClient;
+        private TextBox txtBureauEmail;
+        private TextBox txtEmailAddress;
+        private TextBox txtSMTPServer;
+        private TextBox txtSMTPUsername;
+        private TextBox txtSMTPPassword;
+        private TextBox txtDefaultMailProfile;
+        private bool SettingsSaved;
+
+        public Configuration()
+        {
+            InitializeComponent();
+            var s = Properties.Settings.Default;
+            cbMailClient.SelectedIndex = Math.Max(0, Array.IndexOf(MailClients, s.MailClient));
+            txtBureauEmail.Text = s.BureauEmail;
+            txtEmailAddress.Text = s.EmailAddress;
+            txtSMTPServer.Text = s.SMTPServer;
+            txtSMTPUsername.Text = s.SMTPUsername;
+            txtSMTPPassword.Text = s.SMTPPassword;
+            txtDefaultMailProfile.Text = s.DefaultMailProfile;
+        }
+
+        private void InitializeComponent()
+        {
+            this.label4 = new Label();
+            this.panel1 = new Panel();
+            this.panel2 = new Panel();
+            this.label3 = new Label();
+            this.ribbonItem1 = new mRibbon.RibbonItem();
+            this.btnSave = new mRibbon.RibbonButton();
+            this.btnTestConnection = new mRibbon.RibbonButton();
+            this.cbMailClient = new ComboBox();
+            this.txtBureauEmail = new TextBox();
+            this.txtEmailAddress = new TextBox();
+            this.txtSMTPServer = new TextBox();
+            this.txtSMTPUsername = new TextBox();
+            this.txtSMTPPassword = new TextBox();
+            this.txtDefaultMailProfile = new TextBox();
+            this.panel2.SuspendLayout();
+            this.panel1.SuspendLayout();
+            ((ISupportInitialize)(this.ribbonItem1)).BeginInit();
+            this.SuspendLayout();
+            //
+            // panel2
+            //
+            this.panel2.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.panel2.AutoScroll = true;
+            this.panel2.Location = new Point(-1, 30);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new Size(636, 270);
+            this.cbMailClient.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cbMailClient.Items.AddRange(new object[] { "MAPI mail client", "VMRMAPI", "SMTP" });
+            AddField("Mail Client:", this.cbMailClient, "cbMailClient", 0);
+            AddField("Bureau E-mail:", this.txtBureauEmail, "txtBureauEmail", 1);
+            AddField("Your E-mail Address:", this.txtEmailAddress, "txtEmailAddress", 2);
+            AddField("SMTP Server:", this.txtSMTPServer, "txtSMTPServer", 3);
+            AddField("SMTP Username:", this.txtSMTPUsername, "txtSMTPUsername", 4);
+            this.txtSMTPPassword.UseSystemPasswordChar = true;
+            AddField("SMTP Password:", this.txtSMTPPassword, "txtSMTPPassword", 5);
+            AddField("Default Mail Profile:", this.txtDefaultMailProfile, "txtDefaultMailProfile", 6);
+            //
+            // label4
+            //
+            this.label4.AutoSize = true;
+            this.label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.label4.ForeColor = Color.FromArgb(64, 64, 64);
+            this.label4.Location = new Point(8, 12);
+            this.label4.Name = "label4";
+            this.label4.Text = "Client Settings";
+            //
+            // panel1
+            //
+            this.panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.panel1.AutoScroll = true;
+            this.panel1.BackColor = Color.WhiteSmoke;
+            this.panel1.BorderStyle = BorderStyle.FixedSingle;
+            this.panel1.Controls.Add(this.panel2);
+            this.panel1.Controls.Add(this.btnSave);
+            this.panel1.Controls.Add(this.btnTestConnection);
+            this.panel1.Controls.Add(this.ribbonItem1);
+            this.panel1.Controls.Add(this.label3);
+            this.panel1.Location = new Point(14, 54);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new Size(637, 391);
+            //
+            // btnSave, btnTestConnection
+            //
+            SetButton(this.btnSave, "btnSave", "Save Settings", Properties.Resources.Save, 10);
+            this.btnSave.Click += new EventHandler(this.btnSave_Click);
+            SetButton(this.btnTestConnection, "btnTestConnection", "Test Connection", Properties.Resources.Database_connected, 92);
+            this.btnTestConnection.Click += new EventHandler(this.btnTestConnection_Click);
+            //
+            // ribbonItem1
+            //
+            this.ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            this.ribbonItem1.BackColor = Color.Silver;
+            this.ribbonItem1.Cursor = Cursors.Hand;
+            this.ribbonItem1.Image = Properties.Resources.Close_Window;
+            this.ribbonItem1.Location = new Point(606, 0);
+            this.ribbonItem1.Margin = new Padding(0);
+            this.ribbonItem1.Name = "ribbonItem1";
+            this.ribbonItem1.Size = new Size(29, 29);
+            this.ribbonItem1.TabStop = false;
+            this.ribbonItem1.Click += new EventHandler(this.ribbonItem1_Click);
+            //
+            // label3
+            //
+            this.label3.BackColor = Color.Silver;
+            this.label3.Dock = DockStyle.Top;
+            this.label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.label3.Name = "label3";
+            this.label3.Size = new Size(635, 29);
+            this.label3.Text = "Mail and Database";
+            this.label3.TextAlign = ContentAlignment.MiddleLeft;
+            //
+            // Configuration
+            //
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.Controls.Add(this.label4);
+            this.Controls.Add(this.panel1);
+            this.Name = "Configuration";
+            this.Size = new Size(659, 457);
+            this.panel2.ResumeLayout(false);
+            this.panel2.PerformLayout();
+            this.panel1.ResumeLayout(false);
+            ((ISupportInitialize)(this.ribbonItem1)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>Places a caption at the left of row <paramref name="row"/> and the input beside it.</summary>
+        private void AddField(string caption, Control input, string name, int row)
+        {
+            var label = new Label();
+            label.AutoSize = true;
+            label.Location = new Point(6, 10 + row * 26);
+            label.Name = "lbl_" + name;
+            label.Text = caption;
+            input.Location = new Point(143, 7 + row * 26);
+            input.Name = name;
+            input.Size = new Size(306, 21);
+            input.TabIndex = row;
+            this.panel2.Controls.Add(label);
+            this.panel2.Controls.Add(input);
+        }
+
+        private static void SetButton(mRibbon.RibbonButton button, string name, string text, Image image, int x)
+        {
+            button.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            button.Image = image;
+            button.ImageAlign = ContentAlignment.TopCenter;
+            button.IsFlat = false;
+            button.Location = new Point(x, 304);
+            button.Margin = new Padding(1);
+            button.Name = name;
+            button.Padding = new Padding(2);
+            button.Size = new Size(78, 72);
+            button.Text = text;
+            button.TextAlign = ContentAlignment.BottomCenter;
+        }
+
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            var s = Properties.Settings.Default;
+            s.MailClient = MailClients[Math.Max(0, cbMailClient.SelectedIndex)];
+            s.BureauEmail = txtBureauEmail.Text;
+            s.EmailAddress = txtEmailAddress.Text;
+            s.SMTPServer = txtSMTPServer.Text;
+            s.SMTPUsername = txtSMTPUsername.Text;
+            s.SMTPPassword = txtSMTPPassword.Text;
+            s.DefaultMailProfile = txtDefaultMailProfile.Text;
+            s.Save();
+            // This flag stops the close button from asking about unsaved changes.
+            SettingsSaved = true;
+        }
+
+        private void btnTestConnection_Click(object sender, EventArgs e)
+        {
+            Cursor.Current = Cursors.WaitCursor;
+            string error = null;
+            try
+            {
+                using (var cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+                {
+                    cn.Open();
+                }
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
+            }
+            Cursor.Current = Cursors.Default;
+            if (error == null)
+            {
+                MessageWindow.ShowBox("The connection to the VMR database was successful.", "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.ConectionSuccessful);
+            }
+            else
+            {
+                MessageWindow.ShowBox("Could not connect to the VMR database.", error, "Connection Error", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.ConnectionError);
+            }
+        }
+
+        private void ribbonItem1_Click(object sender, EventArgs e)
+        {
+            if (!SettingsSaved)
+            {
+                DialogResult dlgresult = MessageWindow.ShowBox("Please make sure you have saved any changes made to " + "\n" + "the settings. Are you sure you wish to continue?", "", MessageBoxButtons.YesNo, MessageWindow.MessageBoxIcon.Exclamation);
+                if (dlgresult == DialogResult.Yes)
+                {
+                    CloseWindow();
+                }
+            }
+            else
+            {
+                CloseWindow();
+            }
+        }
+
+        private void CloseWindow()
+        {
+            var cb = new Controls.navigation2();
+            cb.Visible = true;
+            cb.Dock = DockStyle.Fill;
+            // The navigation control must be added before Dispose, because disposing removes this
+            // control from Parent.
+            Parent.Controls.Add(cb);
+            GC.Collect();
+            Dispose();
+            classes.Matrix.HighlightButton("ribbonButton9");
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Data.SqlClient;
+
+namespace VMRClient_V2
+{
+    /// <summary>
+    /// Review screen: every catalogued item of tbl_main, with the columns the exports use plus
+    /// VMRNumber, ordered by batch and barcode. The data loads when the screen is shown.
+    /// </summary>
+    public class ReviewData : UserControl
+    {
+        private Label label4;
+        private Panel panel1;
+        private Label label3;
+        private mRibbon.RibbonItem ribbonItem1;
+        private DataGridView dgvItems;
+
+        public ReviewData()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            label4 = new Label();
+            panel1 = new Panel();
+            label3 = new Label();
+            ribbonItem1 = new mRibbon.RibbonItem();
+            dgvItems = new DataGridView();
+            panel1.SuspendLayout();
+            ((ISupportInitialize)(ribbonItem1)).BeginInit();
+            ((ISupportInitialize)(dgvItems)).BeginInit();
+            SuspendLayout();
+            //
+            // label4
+            //
+            label4.AutoSize = true;
+            label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            label4.ForeColor = Color.FromArgb(64, 64, 64);
+            label4.Location = new Point(8, 12);
+            label4.Name = "label4";
+            label4.Text = "Review " + Properties.Settings.Default.CatDescription;
+            //
+            // panel1
+            //
+            panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            panel1.BackColor = Color.WhiteSmoke;
+            panel1.BorderStyle = BorderStyle.FixedSingle;
+            panel1.Controls.Add(dgvItems);
+            panel1.Controls.Add(ribbonItem1);
+            panel1.Controls.Add(label3);
+            panel1.Location = new Point(14, 54);
+            panel1.Name = "panel1";
+            panel1.Size = new Size(637, 391);
+            //
+            // label3
+            //
+            label3.BackColor = Color.Silver;
+            label3.Dock = DockStyle.Top;
+            label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            label3.Name = "label3";
+            label3.Size = new Size(635, 29);
+            label3.Text = Properties.Settings.Default.CatDescription;
+            label3.TextAlign = ContentAlignment.MiddleLeft;
+            //
+            // ribbonItem1
+            //
+            ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            ribbonItem1.BackColor = Color.Silver;
+            ribbonItem1.Cursor = Cursors.Hand;
+            ribbonItem1.Image = Properties.Resources.Close_Window;
+            ribbonItem1.Location = new Point(606, 0);
+            ribbonItem1.Name = "ribbonItem1";
+            ribbonItem1.Size = new Size(29, 29);
+            ribbonItem1.TabStop = false;
+            ribbonItem1.Click += new EventHandler(ribbonItem1_Click);
+            //
+            // dgvItems
+            //
+            dgvItems.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            dgvItems.AllowUserToAddRows = false;
+            dgvItems.AllowUserToDeleteRows = false;
+            dgvItems.ReadOnly = true;
+            dgvItems.RowHeadersVisible = false;
+            dgvItems.BackgroundColor = Color.White;
+            dgvItems.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            dgvItems.Location = new Point(8, 36);
+            dgvItems.Name = "dgvItems";
+            dgvItems.Size = new Size(620, 346);
+            //
+            // ReviewData
+            //
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
+            Controls.Add(label4);
+            Controls.Add(panel1);
+            Name = "ReviewData";
+            Size = new Size(659, 457);
+            panel1.ResumeLayout(false);
+            ((ISupportInitialize)(ribbonItem1)).EndInit();
+            ((ISupportInitialize)(dgvItems)).EndInit();
+            ResumeLayout(false);
+            PerformLayout();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            try
+            {
+                using (SqlConnection cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+                {
+                    SqlCommand command = new SqlCommand("SELECT Barcode,Batch,AppNo,Amendment,PageCount,DateEntered,DateSubmitted,DateProcessed,VMRNumber FROM tbl_main ORDER BY Batch,Barcode", cn);
+                    DataTable dt = new DataTable();
+                    new SqlDataAdapter(command).Fill(dt);
+                    dgvItems.DataSource = dt;
+                    label3.Text = Properties.Settings.Default.CatDescription + ": " + dt.Rows.Count + " items";
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageWindow.ShowBox("The " + Properties.Settings.Default.CatDescription + " could not be loaded.", ex.Message, "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Error);
+            }
+        }
+
+        private void ribbonItem1_Click(object sender, EventArgs e)
+        {
+            CloseWindow();
+        }
+
+        private void CloseWindow()
+        {
+            var cb = new Controls.navigation2();
+            cb.Visible = true;
+            cb.Dock = DockStyle.Fill;
+            Parent.Controls.Add(cb);
+            GC.Collect();
+            Dispose();
+            classes.Matrix.HighlightButton("ribbonButton9");
+        }
+    }
+}

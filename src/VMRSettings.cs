@@ -1,0 +1,256 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace VMRClient_V2
+{
+    /// <summary>
+    /// Site settings screen (admin): the authority, the client's VMR id, the captions, the export,
+    /// indexing, logging and printing switches and the back-office connection string. After a save
+    /// it invokes the delegate it was given, so Form1 rebuilds the recent list and the XML buttons.
+    /// </summary>
+    public class VMRSettings : UserControl
+    {
+        private readonly Form1.delegatecall pointer;
+        private Label label4;
+        private Panel panel1;
+        private Panel panel2;
+        private Label label3;
+        private mRibbon.RibbonItem ribbonItem1;
+        private mRibbon.RibbonButton btnSave;
+        private TextBox txtAuthID;
+        private TextBox txtAuthName;
+        private TextBox txtDepartment;
+        private TextBox txtPrefix;
+        private TextBox txtVMRClientID;
+        private TextBox txtBatchDesc;
+        private TextBox txtCatDescription;
+        private TextBox txtBackOfficeConnectionString;
+        private CheckBox chkXmlExport;
+        private CheckBox chkIndexing;
+        private CheckBox chkLogging;
+        private CheckBox chkDuplex;
+        private CheckBox chkPrintFileEnd;
+        private bool SettingsSaved;
+
+        public VMRSettings(Form1.delegatecall pointer)
+        {
+            this.pointer = pointer;
+            InitializeComponent();
+            var s = Properties.Settings.Default;
+            txtAuthID.Text = s.AuthID.ToString();
+            txtAuthName.Text = s.AuthName;
+            txtDepartment.Text = s.Department;
+            txtPrefix.Text = s.prefix;
+            txtVMRClientID.Text = s.VMRClientID.ToString();
+            txtBatchDesc.Text = s.BatchDesc;
+            txtCatDescription.Text = s.CatDescription;
+            txtBackOfficeConnectionString.Text = s.BackOfficeConnectionString;
+            chkXmlExport.Checked = s.xmlExport;
+            chkIndexing.Checked = s.Indexing;
+            chkLogging.Checked = s.Logging;
+            chkDuplex.Checked = s.Duplex;
+            chkPrintFileEnd.Checked = s.PrintFileEnd;
+        }
+
+        private void InitializeComponent()
+        {
+            this.label4 = new Label();
+            this.panel1 = new Panel();
+            this.panel2 = new Panel();
+            this.label3 = new Label();
+            this.ribbonItem1 = new mRibbon.RibbonItem();
+            this.btnSave = new mRibbon.RibbonButton();
+            this.panel2.SuspendLayout();
+            this.panel1.SuspendLayout();
+            ((ISupportInitialize)(this.ribbonItem1)).BeginInit();
+            this.SuspendLayout();
+            //
+            // panel2
+            //
+            this.panel2.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.panel2.AutoScroll = true;
+            this.panel2.Location = new Point(-1, 30);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new Size(636, 270);
+            this.txtAuthID = AddField("Authority ID:", "txtAuthID", 0, 200);
+            this.txtAuthName = AddField("Authority Name:", "txtAuthName", 1, 200);
+            this.txtDepartment = AddField("Department:", "txtDepartment", 2, 200);
+            this.txtPrefix = AddField("Prefix:", "txtPrefix", 3, 200);
+            this.txtVMRClientID = AddField("VMR Client ID:", "txtVMRClientID", 4, 200);
+            this.txtBatchDesc = AddField("Batch Description:", "txtBatchDesc", 5, 200);
+            this.txtCatDescription = AddField("Catalogue Description:", "txtCatDescription", 6, 200);
+            this.txtBackOfficeConnectionString = AddField("Back Office Connection:", "txtBackOfficeConnectionString", 7, 460);
+            this.chkXmlExport = AddCheck("Export as XML", "chkXmlExport", 0);
+            this.chkIndexing = AddCheck("Indexing", "chkIndexing", 1);
+            this.chkLogging = AddCheck("Logging", "chkLogging", 2);
+            this.chkDuplex = AddCheck("Duplex printing", "chkDuplex", 3);
+            this.chkPrintFileEnd = AddCheck("Print file end sheet", "chkPrintFileEnd", 4);
+            //
+            // label4
+            //
+            this.label4.AutoSize = true;
+            this.label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.label4.ForeColor = Color.FromArgb(64, 64, 64);
+            this.label4.Location = new Point(8, 12);
+            this.label4.Name = "label4";
+            this.label4.Text = "VMR Settings";
+            //
+            // panel1
+            //
+            this.panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.panel1.AutoScroll = true;
+            this.panel1.BackColor = Color.WhiteSmoke;
+            this.panel1.BorderStyle = BorderStyle.FixedSingle;
+            this.panel1.Controls.Add(this.panel2);
+            this.panel1.Controls.Add(this.btnSave);
+            this.panel1.Controls.Add(this.ribbonItem1);
+            this.panel1.Controls.Add(this.label3);
+            this.panel1.Location = new Point(14, 54);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new Size(637, 391);
+            //
+            // btnSave
+            //
+            this.btnSave.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            this.btnSave.Image = Properties.Resources.Save;
+            this.btnSave.ImageAlign = ContentAlignment.TopCenter;
+            this.btnSave.IsFlat = false;
+            this.btnSave.Location = new Point(10, 304);
+            this.btnSave.Margin = new Padding(1);
+            this.btnSave.Name = "btnSave";
+            this.btnSave.Padding = new Padding(2);
+            this.btnSave.Size = new Size(78, 72);
+            this.btnSave.Text = "Save Settings";
+            this.btnSave.TextAlign = ContentAlignment.BottomCenter;
+            this.btnSave.Click += new EventHandler(this.btnSave_Click);
+            //
+            // ribbonItem1
+            //
+            this.ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            this.ribbonItem1.BackColor = Color.Silver;
+            this.ribbonItem1.Cursor = Cursors.Hand;
+            this.ribbonItem1.Image = Properties.Resources.Close_Window;
+            this.ribbonItem1.Location = new Point(606, 0);
+            this.ribbonItem1.Margin = new Padding(0);
+            this.ribbonItem1.Name = "ribbonItem1";
+            this.ribbonItem1.Size = new Size(29, 29);
+            this.ribbonItem1.TabStop = false;
+            this.ribbonItem1.Click += new EventHandler(this.ribbonItem1_Click);
+            //
+            // label3
+            //
+            this.label3.BackColor = Color.Silver;
+            this.label3.Dock = DockStyle.Top;
+            this.label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.label3.Name = "label3";
+            this.label3.Size = new Size(635, 29);
+            this.label3.Text = "Settings";
+            this.label3.TextAlign = ContentAlignment.MiddleLeft;
+            //
+            // VMRSettings
+            //
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.Controls.Add(this.label4);
+            this.Controls.Add(this.panel1);
+            this.Name = "VMRSettings";
+            this.Size = new Size(659, 457);
+            this.panel2.ResumeLayout(false);
+            this.panel2.PerformLayout();
+            this.panel1.ResumeLayout(false);
+            ((ISupportInitialize)(this.ribbonItem1)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>Adds a caption and a text box on row <paramref name="row"/> of the left column.</summary>
+        private TextBox AddField(string caption, string name, int row, int width)
+        {
+            var label = new Label();
+            label.AutoSize = true;
+            label.Location = new Point(6, 10 + row * 26);
+            label.Name = "lbl_" + name;
+            label.Text = caption;
+            var input = new TextBox();
+            input.Location = new Point(143, 7 + row * 26);
+            input.Name = name;
+            input.Size = new Size(width, 20);
+            input.TabIndex = row;
+            this.panel2.Controls.Add(label);
+            this.panel2.Controls.Add(input);
+            return input;
+        }
+
+        /// <summary>Adds a check box on row <paramref name="row"/> of the right column.</summary>
+        private CheckBox AddCheck(string caption, string name, int row)
+        {
+            var check = new CheckBox();
+            check.AutoSize = true;
+            check.Location = new Point(380, 8 + row * 26);
+            check.Name = name;
+            check.Text = caption;
+            check.TabIndex = 10 + row;
+            this.panel2.Controls.Add(check);
+            return check;
+        }
+
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            int authID, clientID;
+            if (!int.TryParse(txtAuthID.Text.Trim(), out authID) || !int.TryParse(txtVMRClientID.Text.Trim(), out clientID))
+            {
+                MessageWindow.ShowBox("Authority ID and VMR Client ID must be whole numbers.", "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Exclamation);
+                return;
+            }
+            var s = Properties.Settings.Default;
+            s.AuthID = authID;
+            s.AuthName = txtAuthName.Text;
+            s.Department = txtDepartment.Text;
+            s.prefix = txtPrefix.Text;
+            s.VMRClientID = clientID;
+            s.BatchDesc = txtBatchDesc.Text;
+            s.CatDescription = txtCatDescription.Text;
+            s.BackOfficeConnectionString = txtBackOfficeConnectionString.Text;
+            s.xmlExport = chkXmlExport.Checked;
+            s.Indexing = chkIndexing.Checked;
+            s.Logging = chkLogging.Checked;
+            s.Duplex = chkDuplex.Checked;
+            s.PrintFileEnd = chkPrintFileEnd.Checked;
+            s.Save();
+            // This flag stops the close button from asking about unsaved changes.
+            SettingsSaved = true;
+            pointer?.Invoke();
+        }
+
+        private void ribbonItem1_Click(object sender, EventArgs e)
+        {
+            if (!SettingsSaved)
+            {
+                DialogResult dlgresult = MessageWindow.ShowBox("Please make sure you have saved any changes made to " + "\n" + "the settings. Are you sure you wish to continue?", "", MessageBoxButtons.YesNo, MessageWindow.MessageBoxIcon.Exclamation);
+                if (dlgresult == DialogResult.Yes)
+                {
+                    CloseWindow();
+                }
+            }
+            else
+            {
+                CloseWindow();
+            }
+        }
+
+        private void CloseWindow()
+        {
+            var cb = new Controls.navigation2();
+            cb.Visible = true;
+            cb.Dock = DockStyle.Fill;
+            // The navigation control must be added before Dispose, because disposing removes this
+            // control from Parent.
+            Parent.Controls.Add(cb);
+            GC.Collect();
+            Dispose();
+            classes.Matrix.HighlightButton("ribbonButton9");
+        }
+    }
+}
