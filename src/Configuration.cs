@@ -204,7 +204,10 @@ namespace VMRClient_V2
             string error = null;
             try
             {
-                using (var cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+                // A pooled connection would answer even after the server has gone, so the test
+                // always opens a new one.
+                var builder = new SqlConnectionStringBuilder(Properties.Settings.Default.VMRConnectionString) { Pooling = false };
+                using (var cn = new SqlConnection(builder.ConnectionString))
                 {
                     cn.Open();
                 }

@@ -118,7 +118,7 @@ namespace VMRClient_V2
             btnPrint = AddButton("btnPrint", "Print Sheets", Properties.Resources.Printer, 92, btnPrint_Click);
             btnQueue = AddButton("btnQueue", "Queue", Properties.Resources.uploadedfolder, 174, btnQueue_Click);
             btnSubmit = AddButton("btnSubmit", "Submit", Properties.Resources.Upload, 256, btnSubmit_Click);
-            btnEmail = AddButton("btnEmail", "Submit by E-mail", Properties.Resources.Email, 338, btnEmail_Click);
+            btnEmail = AddButton("btnEmail", "Submit by Email", Properties.Resources.Email, 338, btnEmail_Click);
             //
             // ManageData
             //

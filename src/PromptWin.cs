@@ -45,7 +45,19 @@ namespace VMRClient_V2
                 win.lblPrompt.Text = prompt;
                 win.txtInput.Text = defaultText;
                 win.validator = validator;
-                bool ok = win.ShowDialog() == DialogResult.OK;
+                Form owner = Form.ActiveForm;
+                bool ok = win.ShowDialog(owner) == DialogResult.OK;
+                // Callers use Form.ActiveForm next; Mono sets it only once the window manager
+                // has activated the owner again.
+                if (owner != null)
+                {
+                    owner.Activate();
+                    for (int i = 0; i < 100 && Form.ActiveForm != owner; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                }
                 return new InputBoxResult { OK = ok, Text = ok ? win.txtInput.Text : "" };
             }
         }

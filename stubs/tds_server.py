@@ -6,7 +6,9 @@ sp_executesql. Without DBFILE the database lives in memory, shared by all connec
 schema script (default src/Database/schema.sql) is loaded when the database has no tables yet,
 so a DBFILE keeps its data across restarts; delete it to start afresh.
 T-SQL that SQLite lacks is translated: TOP n, int IDENTITY(1,1) PRIMARY KEY, N'..' literals,
-ALTER TABLE .. ADD a, b; several statements in one command run one by one."""
+ALTER TABLE .. ADD a, b; several statements in one command run one by one. SET FMTONLY and
+SET NO_BROWSETABLE are honoured (FillSchema, SqlCommandBuilder); other SET options are ignored.
+Not supported: transactions (TDS message 14), stored procedures other than sp_executesql."""
 import argparse, datetime, os, re, socketserver, sqlite3, struct, sys, threading, uuid
 
 COLLATION = bytes.fromhex('0904D00034')      # Latin1_General_CI_AS
@@ -51,6 +53,7 @@ IDENTITY = re.compile(r'\bint\s+identity\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+not\s+null
 ALTER_ADD = re.compile(r'^(alter\s+table\s+\S+\s+)add\s+(?!column\b)(.*)$', re.I | re.S)
 SET = re.compile(r'^set\s+(\w+)\b.*?\b(on|off)$', re.I | re.S)
 TABLES = re.compile(r'\b(?:from|join)\s+\[?(\w+)', re.I)
+SET_OFF_TAIL = re.compile(r'\s+((?:set\s+(?:fmtonly|no_browsetable)\s+off\s*;\s*)+)$', re.I)  # SchemaOnly/KeyInfo wrap
 
 def split_commas(s):
     parts, depth, cur = [], 0, ''
@@ -72,12 +75,15 @@ def translate(stmt):
         return [m.group(1) + 'ADD COLUMN ' + col for col in split_commas(m.group(2))]
     return [stmt]
 
+def table_info(table):
+    """{column: (declared type, is primary key)} of one table."""
+    return {r[1].lower(): ((r[2] or '').lower(), r[5] > 0) for r in db.execute('pragma table_info("%s")' % table.replace('"', ''))}
+
 def declared_types(sql):
     """{column: declared type} of the tables the statement reads, the first-named table winning."""
     types = {}
     for t in reversed(TABLES.findall(sql)):
-        for row in db.execute('pragma table_info("%s")' % t.replace('"', '')):
-            types[row[1].lower()] = (row[2] or '').lower()
+        types.update((c, v[0]) for c, v in table_info(t).items())
     return types
 
 def kind(decl, values):
@@ -121,14 +127,26 @@ def prelogin_reply():
         head += struct.pack('>BHH', tok, start + len(body), len(val)); body += val
     return head + b'\xff' + body
 
-TYPEINFO = {'int': b'\x26\x04', 'bigint': b'\x26\x08', 'bit': b'\x68\x01', 'float': b'\x6d\x08', 'datetime': b'\x6f\x08'}
+TYPEINFO = {'identity': b'\x38', 'int': b'\x26\x04', 'bigint': b'\x26\x08', 'bit': b'\x68\x01', 'float': b'\x6d\x08', 'datetime': b'\x6f\x08'}
 
 def colmetadata(cols):
     out = b'\x81' + struct.pack('<H', len(cols))
     for name, k, plp in cols:
         ti = TYPEINFO.get(k) or b'\xe7' + struct.pack('<H', 0xFFFF if plp else 8000) + COLLATION
-        out += struct.pack('<IH', 0, 0x0001) + ti + bvarchar(name)   # flags: nullable
+        flags = 0x0010 if k == 'identity' else 0x0009     # identity (INT4, NOT NULL); else nullable, updatable
+        out += struct.pack('<IH', 0, flags) + ti + bvarchar(name)
     return out
+
+def browse_info(sql, cols):
+    """TABNAME and COLINFO tokens (SET NO_BROWSETABLE ON: CommandBehavior.KeyInfo, SqlCommandBuilder)."""
+    tables = TABLES.findall(sql)[:1]
+    info = table_info(tables[0]) if tables else {}
+    body = b''
+    for i, (name, _, _) in enumerate(cols):
+        col = info.get(name.lower())
+        status = 0x04 if col is None else 0x08 if col[1] else 0    # expression / key column
+        body += bytes([i + 1, 0 if col is None else 1, status])
+    return (token(0xA4, b'\x01' + usvarchar(tables[0])) if tables else b'') + token(0xA5, body)
 
 def to_datetime(v):
     if isinstance(v, str):
@@ -145,6 +163,7 @@ def value(k, v, plp):
             if v is None: return b'\xff' * 8
             return struct.pack('<Q', len(v)) + (struct.pack('<I', len(v)) + v if v else b'') + b'\0\0\0\0'
         return b'\xff\xff' if v is None else struct.pack('<H', len(v)) + v
+    if k == 'identity': return struct.pack('<i', v)
     if v is None: return b'\x00'
     try:
         if k == 'int': return b'\x04' + struct.pack('<i', int(v))
@@ -210,7 +229,7 @@ def error_number(message):
 
 class Handler(socketserver.BaseRequestHandler):
     def setup(self):
-        self.size, self.fmtonly = 4096, False
+        self.size, self.fmtonly, self.browse = 4096, False, False
 
     def recv(self, n):
         buf = b''
@@ -281,6 +300,7 @@ class Handler(socketserver.BaseRequestHandler):
         """Runs every statement; one DONE(INPROC) each, then DONEPROC for an RPC. Stops at an error."""
         if verbose: print('SQL:', sql, dict(params or {}), file=sys.stderr, flush=True)
         parts, failed = [], False
+        sql = SET_OFF_TAIL.sub(r';\1', sql)
         with lock:
             try:
                 for stmt in split_sql(sql):
@@ -303,6 +323,7 @@ class Handler(socketserver.BaseRequestHandler):
         m = SET.match(s)
         if m:                                            # SET options are accepted; FMTONLY is honoured
             if m.group(1).lower() == 'fmtonly': self.fmtonly = m.group(2).lower() == 'on'
+            if m.group(1).lower() == 'no_browsetable': self.browse = m.group(2).lower() == 'on'
             return None
         cur = db.execute(s, params or ())
         if cur.description is None:
@@ -311,12 +332,14 @@ class Handler(socketserver.BaseRequestHandler):
         rows = [] if self.fmtonly else cur.fetchall()
         names = [c[0] for c in cur.description]
         decl = declared_types(s)
+        tables = TABLES.findall(s)[:1]                   # its INTEGER PRIMARY KEY is the identity column
+        keys = {c for c, (t, pk) in table_info(tables[0]).items() if pk and t == 'integer'} if tables else set()
         cols = []
         for i, name in enumerate(names):
-            k = kind(decl.get(name.lower()), [r[i] for r in rows])
+            k = 'identity' if name.lower() in keys else kind(decl.get(name.lower()), [r[i] for r in rows])
             plp = k == 'str' and any(v is not None and len(str(v)) > 4000 for v in (r[i] for r in rows))
             cols.append((name, k, plp))
-        body = colmetadata(cols) + b''.join(
+        body = colmetadata(cols) + (browse_info(s, cols) if self.browse else b'') + b''.join(
             b'\xd1' + b''.join(value(k, v, plp) for (_, k, plp), v in zip(cols, r)) for r in rows)
         return body, COUNT, 0xC1, len(rows)
 

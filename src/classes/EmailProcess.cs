@@ -42,7 +42,7 @@ namespace VMRClient_V2.classes
             catch (Exception ex)
             {
                 Cursor.Current = Cursors.Default;
-                MessageWindow.ShowBox("The email could not be sent.", ex.Message, "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Error);
+                MessageWindow.ShowBox("The email could not be sent.", ex.Message + (ex.InnerException == null ? "" : " " + ex.InnerException.Message), "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Error);
                 return;
             }
             Cursor.Current = Cursors.Default;
@@ -53,6 +53,14 @@ namespace VMRClient_V2.classes
         private void btnCancel_Click(object sender, EventArgs e)
         {
             Close();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // The attachment holds its file open; the next export rewrites that file.
+            if (SMTP.Attachment != null)
+                SMTP.Attachment.Dispose();
+            base.OnFormClosed(e);
         }
 
         private static Label AddLabel(Control parent, string text, int y)

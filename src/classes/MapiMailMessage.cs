@@ -25,15 +25,18 @@ namespace VMRClient_V2.classes
 
         /// <summary>
         /// Sends on an STA thread, as MAPI requires, and waits for it. A MAPI error other than the
-        /// user cancelling is thrown.
+        /// user cancelling is thrown, as is an exception of the sending thread.
         /// </summary>
         public void ShowDialog()
         {
             int result = 0;
-            Thread t = new Thread(() => result = Send());
+            Exception error = null;
+            Thread t = new Thread(() => { try { result = Send(); } catch (Exception ex) { error = ex; } });
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
             t.Join();
+            if (error != null)
+                throw error;
             if (result != Mapi32.SUCCESS_SUCCESS && result != Mapi32.MAPI_USER_ABORT)
                 throw new InvalidOperationException("MAPISendMail failed with error " + result);
         }
