@@ -1274,8 +1274,9 @@ namespace VMRClient_V2.classes
             //Create new Point templates
             PdfReader startReader = new PdfReader(sTemplateStart);
 
+            FileStream startStream = new FileStream(BatchStart, FileMode.Create);
             PdfStamper startStamper =
-                new PdfStamper(startReader, new FileStream(BatchStart, FileMode.Create));
+                new PdfStamper(startReader, startStream);
             AcroFields startFields = startStamper.AcroFields;
 
             //Replace fields with actual batch info
@@ -1292,6 +1293,7 @@ namespace VMRClient_V2.classes
             // FormFlattening, set above, turns the filled fields into fixed page content. The
             // stamper is closed before its reader.
             startStamper.Close();
+            startStream.Close();
             startReader.Close();
             return BatchStart;
         }
@@ -1310,8 +1312,9 @@ namespace VMRClient_V2.classes
             //Create new Point templates
             PdfReader endReader = new PdfReader(sTemplateEnd);
 
+            FileStream endStream = new FileStream(BatchEnd, FileMode.Create);
             PdfStamper endStamper =
-                new PdfStamper(endReader, new FileStream(BatchEnd, FileMode.Create));
+                new PdfStamper(endReader, endStream);
             AcroFields endFields = endStamper.AcroFields;
 
             //Replace fields with actual batch info
@@ -1323,6 +1326,7 @@ namespace VMRClient_V2.classes
             //Close all readers, stampers, and writers
             endStamper.FormFlattening = true;
             endStamper.Close();
+            endStream.Close();
             endReader.Close();
             return BatchEnd;
         }
@@ -1391,8 +1395,9 @@ namespace VMRClient_V2.classes
                 sourceFiles.SetValue(Destination, iCounter1++);
                 PdfReader reader1 = new PdfReader(sTemplateStart);
 
+                FileStream stream1 = new FileStream(Destination.ToString(), FileMode.Create);
                 PdfStamper stamper1 =
-                    new PdfStamper(reader1, new FileStream(Destination.ToString(), FileMode.Create));
+                    new PdfStamper(reader1, stream1);
                 AcroFields fields1 = stamper1.AcroFields;
 
                 // Both start and end fields are filled on every item sheet. SetField returns false
@@ -1414,6 +1419,7 @@ namespace VMRClient_V2.classes
                 //Close all readers, stampers, and writers
                 stamper1.FormFlattening = true;
                 stamper1.Close();
+                stream1.Close();
                 reader1.Close();
 
 
