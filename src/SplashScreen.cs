@@ -20,6 +20,18 @@ namespace VMRClient_V2
             lblVersion.Text = "Version " + asm.GetName().Version;
         }
 
+        /// <summary>
+        /// Closes itself after two seconds, before Form1 aborts the splash thread (after three):
+        /// under Mono a window whose thread is aborted stays on screen.
+        /// </summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            Timer timer = new Timer { Interval = 2000 };
+            timer.Tick += (s, a) => { timer.Stop(); Close(); };
+            timer.Start();
+        }
+
         private void InitializeComponent()
         {
             this.lblProduct = new Label();

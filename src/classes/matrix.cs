@@ -354,6 +354,7 @@ namespace VMRClient_V2.classes
                         Attachment attachment = new Attachment(filename);
                         SMTP.Attachment = attachment;
                         SMTP.SendMail();
+                        attachment.Dispose();
                         break;
                 }
 
