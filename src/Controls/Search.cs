@@ -17,7 +17,6 @@ namespace VMRClient_V2.Controls
         private Panel panel1;
         private Label label3;
         private Label label1;
-        private Label lblCount;
         private mRibbon.RibbonItem ribbonItem1;
         private TextBox txtSearch;
         private mRibbon.RibbonButton btnSearch;
@@ -34,7 +33,6 @@ namespace VMRClient_V2.Controls
             panel1 = new Panel();
             label3 = new Label();
             label1 = new Label();
-            lblCount = new Label();
             ribbonItem1 = new mRibbon.RibbonItem();
             txtSearch = new TextBox();
             btnSearch = new mRibbon.RibbonButton();
@@ -61,7 +59,6 @@ namespace VMRClient_V2.Controls
             panel1.Controls.Add(dgvResults);
             panel1.Controls.Add(btnSearch);
             panel1.Controls.Add(txtSearch);
-            panel1.Controls.Add(lblCount);
             panel1.Controls.Add(label1);
             panel1.Controls.Add(ribbonItem1);
             panel1.Controls.Add(label3);
@@ -103,12 +100,6 @@ namespace VMRClient_V2.Controls
             txtSearch.Location = new Point(80, 40);
             txtSearch.Name = "txtSearch";
             txtSearch.Size = new Size(306, 20);
-            //
-            // lblCount
-            //
-            lblCount.AutoSize = true;
-            lblCount.Location = new Point(6, 70);
-            lblCount.Name = "lblCount";
             //
             // dgvResults
             //
@@ -171,7 +162,6 @@ namespace VMRClient_V2.Controls
                     DataTable dt = new DataTable();
                     new SqlDataAdapter(command).Fill(dt);
                     dgvResults.DataSource = dt;
-                    lblCount.Text = dt.Rows.Count + " item(s) found";
                 }
             }
             catch (Exception ex)
