@@ -10,12 +10,9 @@ namespace VMRClient_V2.Properties {
         
         /// <summary>
         /// Mono writes every setting not read since start as an empty string, so each value is
-        /// loaded before the save.
+        /// loaded, and set again, before the save.
         /// </summary>
         private void SettingsSavingEventHandler(object sender, System.ComponentModel.CancelEventArgs e) {
-            foreach (SettingsProperty property in this.Properties) {
-                object value = this[property.Name];
-            }
             foreach (SettingsPropertyValue value in this.PropertyValues) {
                 value.PropertyValue = value.PropertyValue;
             }
