@@ -201,26 +201,13 @@ namespace VMRClient_V2
                 DialogResult dlgresult = MessageWindow.ShowBox("Please make sure you have saved any changes made to " + "\n" + "the settings. Are you sure you wish to continue?", "", MessageBoxButtons.YesNo, MessageWindow.MessageBoxIcon.Exclamation);
                 if (dlgresult == DialogResult.Yes)
                 {
-                    CloseWindow();
+                    VMRClient_V2.Controls.navigation2.ShowInPlaceOf(this);
                 }
             }
             else
             {
-                CloseWindow();
+                VMRClient_V2.Controls.navigation2.ShowInPlaceOf(this);
             }
-        }
-
-        private void CloseWindow()
-        {
-            var cb = new Controls.navigation2();
-            cb.Visible = true;
-            cb.Dock = DockStyle.Fill;
-            // The navigation control must be added before Dispose, because disposing removes this
-            // control from Parent.
-            Parent.Controls.Add(cb);
-            GC.Collect();
-            Dispose();
-            classes.Matrix.HighlightButton("ribbonButton9");
         }
     }
 }

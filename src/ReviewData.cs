@@ -129,18 +129,7 @@ namespace VMRClient_V2
 
         private void ribbonItem1_Click(object sender, EventArgs e)
         {
-            CloseWindow();
-        }
-
-        private void CloseWindow()
-        {
-            var cb = new Controls.navigation2();
-            cb.Visible = true;
-            cb.Dock = DockStyle.Fill;
-            Parent.Controls.Add(cb);
-            GC.Collect();
-            Dispose();
-            classes.Matrix.HighlightButton("ribbonButton9");
+            VMRClient_V2.Controls.navigation2.ShowInPlaceOf(this);
         }
     }
 }

@@ -93,15 +93,7 @@ namespace VMRClient_V2.Controls
 
         private void ribbonItem1_Click(object sender, EventArgs e)
         {
-            var cb = new navigation2();
-            cb.Visible = true;
-            cb.Dock = DockStyle.Fill;
-            // The navigation control must be added before Dispose, because disposing removes this
-            // control from Parent.
-            Parent.Controls.Add(cb);
-            GC.Collect();
-            Dispose();
-            classes.Matrix.HighlightButton("ribbonButton9");
+            navigation2.ShowInPlaceOf(this);
         }
     }
 }

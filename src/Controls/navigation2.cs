@@ -18,6 +18,23 @@ namespace VMRClient_V2.Controls
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Puts the home view in place of a screen, as BackOffice.CloseWindow does: the screen is
+        /// disposed and Main Menu is pressed.
+        /// </summary>
+        internal static void ShowInPlaceOf(Control screen)
+        {
+            var cb = new navigation2();
+            cb.Visible = true;
+            cb.Dock = DockStyle.Fill;
+            // The navigation control must be added before Dispose, because disposing removes the
+            // screen from Parent.
+            screen.Parent.Controls.Add(cb);
+            GC.Collect();
+            screen.Dispose();
+            classes.Matrix.HighlightButton("ribbonButton9");
+        }
+
         private void InitializeComponent()
         {
             this.label4 = new Label();
