@@ -263,11 +263,11 @@ namespace VMRClient_V2
                              manageForm.msBatch = Properties.Settings.Default.AuthID.ToString()+PadString(res.Text, '0', 6);
                              Matrix.HighlightButton("ribbonButton2");
                              manageForm.Dock = DockStyle.Fill;
-                             panel1.Controls.Add(manageForm);
                              foreach (Control con in panel1.Controls)
                              {
                                  con.Dispose();
                              }
+                             panel1.Controls.Add(manageForm);
                             
                         }
                         else
@@ -419,7 +419,7 @@ namespace VMRClient_V2
                 return true;
 
             }
-            return false; 
+            return base.ProcessCmdKey(ref msg, keyData); 
         }
         /// <summary>
         /// ribbonGroup4 starts hidden in the designer and appears only through the key toggles. The
@@ -772,13 +772,13 @@ namespace VMRClient_V2
              manageForm.msBatch = BatchNumber;
              Matrix.HighlightButton("ribbonButton2");
              manageForm.Dock = DockStyle.Fill;
-             panel1.Controls.Add(manageForm);
             //GC force memory collection
             GC.Collect();
              foreach (Control con in panel1.Controls)
              {
                  con.Dispose();
              }
+             panel1.Controls.Add(manageForm);
         }
         #endregion
 

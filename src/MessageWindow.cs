@@ -13,8 +13,8 @@ namespace VMRClient_V2
         /// </summary>
         private static MessageWindow newWindow;
         /// <summary>
-        /// Written only by buttonClick and read once ShowDialog returns; one value is shared by
-        /// every ShowBox call.
+        /// Reset to Cancel before each dialog, written by buttonClick and read once ShowDialog
+        /// returns.
         /// </summary>
         private static DialogResult ReturnValue;
 
@@ -115,8 +115,12 @@ namespace VMRClient_V2
                     break;
             }
 
-            //display the form.
+            //display the form. Closing it by the close box, without a button, gives Cancel.
+            ReturnValue = DialogResult.Cancel;
+            Image image = newWindow.pictureBox1.Image;
             newWindow.ShowDialog();
+            newWindow.Dispose();
+            image.Dispose();
             return ReturnValue;
         }
 
@@ -210,8 +214,12 @@ namespace VMRClient_V2
                     break;
             }
 
-            //display the form.
+            //display the form. Closing it by the close box, without a button, gives Cancel.
+            ReturnValue = DialogResult.Cancel;
+            Image image = newWindow.pictureBox1.Image;
             newWindow.ShowDialog();
+            newWindow.Dispose();
+            image.Dispose();
             return ReturnValue;
         }
 

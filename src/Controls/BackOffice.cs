@@ -293,8 +293,9 @@ namespace VMRClient_V2.Controls
                             cb_tablename.Items.Add(schemaTable.Rows[i].ItemArray[2].ToString());
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message, "Connection Error");
                     }
                 }
             }
@@ -308,8 +309,9 @@ namespace VMRClient_V2.Controls
 
         private void ribbonButton1_Click(object sender, EventArgs e)
         {
-            Properties.Settings.Default.BackOfficeTable = cb_tablename.SelectedItem.ToString();
-            Properties.Settings.Default.BackOfficeID = txt_BackOfficeField.SelectedItem.ToString();
+            // With no table or field selected, the saved ones are kept.
+            Properties.Settings.Default.BackOfficeTable = cb_tablename.SelectedItem?.ToString() ?? Properties.Settings.Default.BackOfficeTable;
+            Properties.Settings.Default.BackOfficeID = txt_BackOfficeField.SelectedItem?.ToString() ?? Properties.Settings.Default.BackOfficeID;
             Properties.Settings.Default.LinkingLabel = txt_linkinglabel.Text.ToString();
             Properties.Settings.Default.Schema = txt_SchemaName.Text.ToString();
             Properties.Settings.Default.Save();
@@ -318,7 +320,7 @@ namespace VMRClient_V2.Controls
             // This flag stops the close button from asking about unsaved changes.
             SettingsSaved = true;
 
-            UpdateLookup(txt_BackOfficeField.SelectedText.ToString());
+            UpdateLookup(Properties.Settings.Default.BackOfficeID);
 
 
         }
@@ -329,23 +331,27 @@ namespace VMRClient_V2.Controls
         /// </summary>
         private void UpdateLookup(String LookupField)
         {
-            SqlConnection cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-            String s_query = "UPDATE tbl_captureItems SET Lookup = 0";
-            SqlCommand command = new SqlCommand(s_query);
-            command.Connection = cn;
-            cn.Open();
-            command.ExecuteNonQuery();
-            cn.Close();
+            using (SqlConnection cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+            {
+                String s_query = "UPDATE tbl_captureItems SET Lookup = 0";
+                SqlCommand command = new SqlCommand(s_query);
+                command.Connection = cn;
+                cn.Open();
+                command.ExecuteNonQuery();
+                cn.Close();
+            }
 
 
-            SqlConnection cn2 = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-            String s_query2 = "UPDATE tbl_captureItems SET Lookup=1 where MapTo=@MapTo";
-            SqlCommand command2 = new SqlCommand(s_query2);
-            command2.Parameters.AddWithValue("@MapTo", (object)LookupField ?? DBNull.Value);
-            command2.Connection = cn2;
-            cn2.Open();
-            command2.ExecuteNonQuery();
-            cn2.Close();
+            using (SqlConnection cn2 = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+            {
+                String s_query2 = "UPDATE tbl_captureItems SET Lookup=1 where MapTo=@MapTo";
+                SqlCommand command2 = new SqlCommand(s_query2);
+                command2.Parameters.AddWithValue("@MapTo", (object)LookupField ?? DBNull.Value);
+                command2.Connection = cn2;
+                cn2.Open();
+                command2.ExecuteNonQuery();
+                cn2.Close();
+            }
 
            
         }
@@ -420,7 +426,8 @@ namespace VMRClient_V2.Controls
 
         private void cb_tablename_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (Properties.Settings.Default.BackOfficeConnectionString != string.Empty)
+            // A cleared selection (SelectedIndex -1) has no table to list fields for.
+            if (Properties.Settings.Default.BackOfficeConnectionString != string.Empty && cb_tablename.SelectedItem != null)
             {
 
 

@@ -72,14 +72,19 @@ namespace VMRClient_V2.classes
             mail.Subject = Subject;
             mail.Body = Body;
             // The attachment is added only when set. Without one, the message is sent with body
-            // text only.
+            // text only. It is read from the start, so a second send carries it whole; the
+            // caller that made it disposes it.
             if (Attachment != null)
             {
+                Attachment.ContentStream.Position = 0;
                 mail.Attachments.Add(Attachment);
             }
 
             // Send blocks until the server accepts the message, or it throws.
-            sc.Send(mail);
+            using (sc)
+            {
+                sc.Send(mail);
+            }
         }
 
         /// <summary>

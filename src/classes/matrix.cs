@@ -254,9 +254,9 @@ namespace VMRClient_V2.classes
         public void PublishBatch(string Batch, string Barcode, string AppNo, int PageCount, DateTime DateReceived, int Amendment)
         {
             Cursor.Current = Cursors.WaitCursor;
-            // tbl_batch is flagged as submitted before the service call. An exception from the
-            // service or from the update below leaves that flag set and the wait cursor showing.
-            UpdateBatch(Batch);
+            // tbl_batch is flagged as submitted only once the service has given the item its
+            // number, so a failed call leaves the batch unsubmitted. Callers reset the cursor on
+            // an exception.
             //Publish to the VMR Database
             VMRService.Service1 WS = new VMRService.Service1();
             SqlConnection conn;
@@ -272,14 +272,14 @@ namespace VMRClient_V2.classes
             conn.Open();
             sqlUpd.ExecuteNonQuery();
             conn.Close();
+            UpdateBatch(Batch);
             Cursor.Current = Cursors.Default;
         }
         public void PublishViaEmail(string Batch)
         {
             Cursor.Current = Cursors.WaitCursor;
-            // The batch is flagged as submitted before the file is built or sent, so a failure
-            // further on leaves the flag set and the wait cursor showing.
-            UpdateBatch(Batch);
+            // The batch is flagged as submitted only after the file is built and sent; a failure
+            // is logged and thrown to the caller, which resets the cursor.
             //Build the excel/xml file
             SqlConnection conn;
             DataSet theData = new DataSet();
@@ -320,8 +320,7 @@ namespace VMRClient_V2.classes
             try
             {
                 // 1 opens a MAPI compose dialog, 2 sends through VMRMAPI with a stored profile,
-                // and 4 sends over SMTP. Any other value sends nothing. Failures in any case are
-                // only logged.
+                // and 4 sends over SMTP. Any other value sends nothing.
                 switch (Properties.Settings.Default.MailClient)
                 {
                     case 1:
@@ -362,13 +361,15 @@ namespace VMRClient_V2.classes
             catch(Exception ex)
             {
                 logger.ErrorException(ex.Message.ToString(), ex);
+                throw;
             }
 
+            UpdateBatch(Batch);
             //Mark batch as published
             SqlConnection conn2;
             // PadString("0", '0', 6) gives "000000", so every item of the batch gets VMRNumber
             // VMR000000. PublishBatch instead stores the number the service returns. This update
-            // runs even when sending failed or MailClient matched no case.
+            // also runs when MailClient matched no case.
             string sSQL2 = "UPDATE tbl_main SET VMRNumber='VMR" + PadString("0", '0', 6) + "' WHERE Batch=@batch;";
             conn2 = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
             SqlCommand sqlUpd = new SqlCommand(sSQL2);
@@ -445,6 +446,8 @@ namespace VMRClient_V2.classes
             {
                 bIsQueued = true;
             }
+            reader.Close();
+            conn.Close();
             return bIsQueued;
         }
         public bool IsSubmitted(string Batch)
@@ -473,6 +476,7 @@ namespace VMRClient_V2.classes
             catch
             {
             }
+            conn.Close();
             return bIsSubmitted;
         }
         /// <summary>
@@ -708,8 +712,7 @@ namespace VMRClient_V2.classes
                     // The suggested name is AuthID, Department and the current date as ddMMyyyy,
                     // joined by hyphens inside braces.
                     fileSave.FileName = "{" + Properties.Settings.Default.AuthID + "-" + Properties.Settings.Default.Department + "-" + System.DateTime.Now.ToString("ddMMyyyy") + "}";
-                    fileSave.ShowDialog();
-                    if (fileSave.FileName != "")
+                    if (fileSave.ShowDialog() == DialogResult.OK)
                     {
                         myWorkbook.Save(fileSave.FileName);
                     }
@@ -720,8 +723,7 @@ namespace VMRClient_V2.classes
                     fileSave.Filter = "XML File|*.xml";
                     fileSave.Title = "Save Batch Information";
                     fileSave.FileName = "{" + Properties.Settings.Default.AuthID + "-" + Properties.Settings.Default.Department + "-" + System.DateTime.Now.ToString("ddMMyyyy") + "}";
-                    fileSave.ShowDialog();
-                    if (fileSave.FileName != "")
+                    if (fileSave.ShowDialog() == DialogResult.OK)
                     {
                         theData.WriteXml(fileSave.FileName);
                     }
@@ -739,7 +741,7 @@ namespace VMRClient_V2.classes
         {
             SqlConnection conn;
             DataSet theData = new DataSet();
-            // Any failure here, including while saving, is swallowed and no message is shown.
+            // Any failure here, including while saving, is shown with its error text.
             try
             {
                 string sSQL = "SELECT Barcode,Batch,AppNo,Amendment,PageCount,DateEntered,DateSubmitted,DateProcessed" + GetDynamicFields() + "  FROM tbl_main order by Batch,Barcode";
@@ -776,8 +778,7 @@ namespace VMRClient_V2.classes
                     fileSave.Filter = "Excel File|*.xls";
                     fileSave.Title = "Save Batch Information";
                     fileSave.FileName = "{" + Properties.Settings.Default.AuthID + "-" + Properties.Settings.Default.Department + "-" + System.DateTime.Now.ToString("ddMMyyyy") + "}";
-                    fileSave.ShowDialog();
-                    if (fileSave.FileName != "")
+                    if (fileSave.ShowDialog() == DialogResult.OK)
                     {
                         myWorkbook.Save(fileSave.FileName);
                     }
@@ -788,15 +789,15 @@ namespace VMRClient_V2.classes
                     fileSave.Filter = "XML File|*.xml";
                     fileSave.Title = "Save Batch Information";
                     fileSave.FileName = "{" + Properties.Settings.Default.AuthID + "-" + Properties.Settings.Default.Department + "-" + System.DateTime.Now.ToString("ddMMyyyy") + "}";
-                    fileSave.ShowDialog();
-                    if (fileSave.FileName != "")
+                    if (fileSave.ShowDialog() == DialogResult.OK)
                     {
                         theData.WriteXml(fileSave.FileName);
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageWindow.ShowBox("The export failed.", ex.Message, "", MessageBoxButtons.OK, MessageWindow.MessageBoxIcon.Error);
             }
         }
         /// <summary>
@@ -863,12 +864,12 @@ namespace VMRClient_V2.classes
             int pageNumber = 12;
 
             PdfReader reader =
-                new PdfReader(@"C:\Documents and Settings\Test\My Documents\Visual Studio 2005\Projects\VMRClient_V2\VMRClient_V2\PDF\Complex3.pdf");
+                new PdfReader(AppDomain.CurrentDomain.BaseDirectory + "PDF\\Complex3.pdf");
             iTextSharp.text.Rectangle pageSize = reader.GetPageSizeWithRotation(pageNumber);
             Document document = new Document(pageSize);
             PdfWriter writer =
                 PdfWriter.GetInstance(document,
-                                      new FileStream("C:\\Documents and Settings\\Test\\Desktop\\" + Batch + ".pdf",
+                                      new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + Batch + ".pdf",
                                                      FileMode.Create, FileAccess.Write));
             document.AddTitle(Batch);
             document.AddAuthor("Northwind Imaging");
@@ -1026,6 +1027,8 @@ namespace VMRClient_V2.classes
             }
             catch
             {
+                if (oRead != null)
+                    oRead.Close();
             }
         }
 
@@ -1035,7 +1038,7 @@ namespace VMRClient_V2.classes
             string line = null;
             XmlDocument myDocument = new XmlDocument();
             DataTable oTable;
-            StreamReader oRead;
+            StreamReader oRead = null;
             try
             {
                 
@@ -1061,6 +1064,8 @@ namespace VMRClient_V2.classes
             }
             catch
             {
+                if (oRead != null)
+                    oRead.Close();
                 // On any failure, the last saved logview.xml is read instead. If that fails too,
                 // an empty table named Blank is returned, so callers never get null.
                 try
@@ -1217,11 +1222,11 @@ namespace VMRClient_V2.classes
                     HighlightButton("ribbonButton2");
                     wb.Dock = DockStyle.Fill;
                     wb.BringToFront();
-                    myControl.Controls.Add(wb);
                     foreach (Control con in myControl.Controls)
                     {
                         con.Dispose();
                     }
+                    myControl.Controls.Add(wb);
 
                 }
             }
@@ -1474,8 +1479,10 @@ namespace VMRClient_V2.classes
                     return;
                 }
                 _selectedRow = value;
-                LogViewer frm = new LogViewer();
-                frm.SetSelectedRow(_selectedRow);
+                // The open viewer, if any, selects the row; listeners are told of the change.
+                foreach (LogViewer frm in Form.ActiveForm.Controls.Find("LogViewer", true))
+                    frm.SetSelectedRow(_selectedRow);
+                NotifyPropertyChanged("SelectedRow");
             }
         }
         #endregion

@@ -172,7 +172,7 @@ public static class UI
             m.Find<FlowLayoutPanel>("flowLayoutPanel1").Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
         });
     }
-    /// <summary>Types path into Mono's save dialog and clicks Save.</summary>
+    /// <summary>Types path into Mono's save dialog and clicks Save; with no path, clicks Cancel.</summary>
     public static Func<Form, bool> SaveAs(string path)
     {
         return f =>
@@ -180,8 +180,8 @@ public static class UI
             if (!f.GetType().FullName.EndsWith("DialogForm")) return false;
             f.BeginInvoke((Action)(() =>
             {
-                f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
-                f.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                if (path != null) f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                f.Controls.OfType<Button>().First(b => b.Text == (path == null ? "Cancel" : "Save")).PerformClick();
             }));
             return true;
         };

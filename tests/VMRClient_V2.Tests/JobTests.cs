@@ -154,6 +154,9 @@ public class JobTests : UiTest
             Assert.Contains(b.Barcodes[1], seen[1]);
             Assert.Equal(new object[] { b.Barcodes[0] }, Db.Table("select Barcode from tbl_main where Batch=@p0", b.Full).Rows.Cast<DataRow>().Select(r => r[0]));
             Assert.Equal(new object[] { b.Barcodes[0] }, Column(grid, "Barcode"));
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            UI.Answer(() => v.Find<RB>("btnRemove").PerformClick(), UI.On<MessageWindow>(m => m.Close()));
+            Assert.Equal(1, Db.Int("select count(*) from tbl_main where Batch=@p0", b.Full));
         });
     }
 
@@ -207,6 +210,28 @@ public class JobTests : UiTest
     }
 
     [Fact]
+    public void J06d_Submit_with_the_service_down_leaves_the_batch_unsubmitted()
+    {
+        const string url = "VMRClient_V2_VMRService_Service1";
+        object saved = S.Default[url];
+        S.Default[url] = "http://localhost:1/Service1.asmx";
+        try
+        {
+            Run(() =>
+            {
+                var b = Db.NewBatch(1);
+                var v = Manage(b);
+                var seen = new List<string>();
+                UI.Answer(() => v.Find<RB>("btnSubmit").PerformClick(), UI.Box(seen));
+                Assert.Contains("could not be submitted", seen.Single());
+                Assert.Equal(false, Db.Scalar("select Submitted from tbl_batch where Batch=@p0", b.Full));
+                Assert.Contains("Submitted: No", v.Find<Label>("lblStatus").Text);
+            });
+        }
+        finally { S.Default[url] = saved; }
+    }
+
+    [Fact]
     public void J06e_Submit_by_email_mails_the_batch_file()
     {
         Run(() =>
@@ -222,6 +247,13 @@ public class JobTests : UiTest
             Assert.Contains("To: " + S.Default.BureauEmail, File.ReadAllText(Path.Combine(dir, "message.txt")));
             Assert.Contains("A" + b.Barcodes[0], File.ReadAllText(Path.Combine(dir, "{" + b.Full + "}.xls")));
             Assert.Contains("Submitted: Yes", v.Find<Label>("lblStatus").Text);
+            S.Default.MailClient = 4; S.Default.SMTPServer = "";
+            var failed = Db.NewBatch(1);
+            v = Manage(failed);
+            UI.Answer(() => v.Find<RB>("btnEmail").PerformClick(), UI.Box(seen));
+            Assert.Contains("could not be submitted by e-mail", seen[1]);
+            Assert.Equal(false, Db.Scalar("select Submitted from tbl_batch where Batch=@p0", failed.Full));
+            Assert.Equal(DBNull.Value, Db.Scalar("select VMRNumber from tbl_main where Batch=@p0", failed.Full));
         });
     }
 
@@ -254,6 +286,10 @@ public class JobTests : UiTest
             Assert.Contains("urn:schemas-microsoft-com:office:spreadsheet", book);
             Assert.Contains("A" + b.Barcodes[1], book);
             Assert.DoesNotContain("A" + other.Barcodes[0], book);
+            string preset = "{" + S.Default.AuthID + "-" + S.Default.Department + "-" + DateTime.Now.ToString("ddMMyyyy") + "}";
+            File.Delete(preset);
+            UI.Answer(() => UI.Click("ExcelFormat2", "menu"), UI.Prompt(b.Short), UI.SaveAs(null));
+            Assert.False(File.Exists(preset));
             S.Default.xmlExport = true;
             UI.Answer(() => UI.ClickLeft("ribbonButton7"), UI.Prompt("All"), UI.SaveAs(xml));
             var ds = new DataSet();
@@ -399,6 +435,34 @@ public class JobTests : UiTest
     }
 
     [Fact]
+    public void J14_Back_office_keeps_unpicked_settings_and_flags_items_mapped_to_the_picked_field()
+    {
+        string field = "Ref" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        Db.Exec("INSERT INTO tbl_captureItems (FieldName,Capture,DisplayOrder,Lookup,MapTo) VALUES (@p0,0,60,0,@p0)", field);
+        try
+        {
+            Run(() => Admin(() =>
+            {
+                S.Default.BackOfficeTable = "Kept";
+                UI.Click("ribbonButton19", "ribbonTab2");
+                var v = Assert.IsType<BackOffice>(UI.View);
+                v.Find<TextBox>("txt_linkinglabel").Text = "Linked";
+                v.Find<RB>("ribbonButton1").PerformClick();
+                Assert.Equal("Linked", S.Default.LinkingLabel);
+                Assert.Equal("Kept", S.Default.BackOfficeTable);
+                var ids = v.Find<ComboBox>("txt_BackOfficeField");
+                ids.Items.Add(field);
+                ids.SelectedIndex = 0;
+                ids.Select(field.Length, 0);
+                v.Find<RB>("ribbonButton1").PerformClick();
+                Assert.Equal(field, S.Default.BackOfficeID);
+                Assert.Equal(true, Db.Scalar("select Lookup from tbl_captureItems where FieldName=@p0", field));
+            }));
+        }
+        finally { Db.Exec("delete from tbl_captureItems where FieldName=@p0", field); }
+    }
+
+    [Fact]
     public void J15_Capture_settings_save_capture_and_order()
     {
         string col = "Cap" + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -429,12 +493,19 @@ public class JobTests : UiTest
         {
             string mark = "mark" + Guid.NewGuid().ToString("N");
             NLog.LogManager.GetLogger("tests").Error(mark);
+            NLog.LogManager.GetLogger("tests").Error(mark);
             NLog.LogManager.Flush();
             S.Default.Logging = true;
             UI.Main.ShowAdminButtons(true);
             UI.Click("ribbonButton18", "ribbonTab2");
             var grid = Assert.IsType<LogViewer>(UI.View).Find<DataGridView>("dgvLogs");
             Assert.Contains(grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()), c => (c.Value ?? "").ToString().Contains(mark));
+            var m = new VMRClient_V2.classes.Matrix();
+            string changed = null;
+            m.PropertyChanged += (s, e) => changed = e.PropertyName;
+            m.SelectedRow = 1;
+            Assert.True(grid.Rows[1].Selected);
+            Assert.Equal("SelectedRow", changed);
         }));
     }
 
