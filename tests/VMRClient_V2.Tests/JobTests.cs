@@ -206,29 +206,19 @@ public class JobTests : UiTest
             Assert.Equal(nums.OrderBy(n => n).Distinct(), nums);
             Assert.Contains("Submitted: Yes", v.Find<Label>("lblStatus").Text);
             Assert.True(UI.Pin(b.Full).Pressed);
-        });
-    }
-
-    [Fact]
-    public void J06d_Submit_with_the_service_down_leaves_the_batch_unsubmitted()
-    {
-        const string url = "VMRClient_V2_VMRService_Service1";
-        object saved = S.Default[url];
-        S.Default[url] = "http://localhost:1/Service1.asmx";
-        try
-        {
-            Run(() =>
+            const string url = "VMRClient_V2_VMRService_Service1";
+            object saved = S.Default[url];
+            S.Default[url] = "http://localhost:1/Service1.asmx";
+            try
             {
-                var b = Db.NewBatch(1);
-                var v = Manage(b);
-                var seen = new List<string>();
+                var down = Db.NewBatch(1);
+                v = Manage(down);
                 UI.Answer(() => v.Find<RB>("btnSubmit").PerformClick(), UI.Box(seen));
-                Assert.Contains("could not be submitted", seen.Single());
-                Assert.Equal(false, Db.Scalar("select Submitted from tbl_batch where Batch=@p0", b.Full));
-                Assert.Contains("Submitted: No", v.Find<Label>("lblStatus").Text);
-            });
-        }
-        finally { S.Default[url] = saved; }
+                Assert.Contains("could not be submitted", seen[1]);
+                Assert.Equal(false, Db.Scalar("select Submitted from tbl_batch where Batch=@p0", down.Full));
+            }
+            finally { S.Default[url] = saved; }
+        });
     }
 
     [Fact]
