@@ -84,7 +84,6 @@ namespace VMRClient_V2.classes
                         conn.Close();
 
                         // Get the new DataTable from the Config Dataset
-                        StringCollection returnValue = new StringCollection();
                         DataTable theTable;
                         theTable = theData.Tables[0];
 
@@ -158,8 +157,7 @@ namespace VMRClient_V2.classes
                 public RecentDocumentItem(string fullFileName, bool pinned, LoadDocumentDelegate loadDocument)
                 {
                     this.fullFileName = fullFileName;
-                    var title = fullFileName;
-                    label = new RibbonLabel(title);
+                    label = new RibbonLabel(fullFileName);
                     pin = new RibbonToggleButton();
                     pin.AllowSelection = false;
                     // pinned carries the submitted flag; it picks the tick or error image and the
@@ -208,14 +206,14 @@ namespace VMRClient_V2.classes
                         {
 
                             ((mRibbon.RibbonButton)FormControl).IsPressed = true;
-                            ((Control)((mRibbon.RibbonButton)FormControl)).Refresh();
+                            FormControl.Refresh();
 
                         }
                         else if (FormControl is mRibbon.RibbonButton)
                         {
 
                             ((mRibbon.RibbonButton)FormControl).IsPressed = false;
-                            ((Control)((mRibbon.RibbonButton)FormControl)).Refresh();
+                            FormControl.Refresh();
                         }
                     }
                 }
@@ -240,7 +238,7 @@ namespace VMRClient_V2.classes
                         {
 
                             ((mRibbon.RibbonButton)FormControl).IsPressed = false;
-                            ((Control)((mRibbon.RibbonButton)FormControl)).Refresh();
+                            FormControl.Refresh();
                         }
                     }
                 }
@@ -330,19 +328,19 @@ namespace VMRClient_V2.classes
                         msg.ShowDialog();
                         break;
                     case 2:
-                        VMRMAPIMessage YourUIObject = new VMRMAPIMessage();
+                        VMRMAPIMessage oMAPI = new VMRMAPIMessage();
                         // On first use the user picks a mail profile. It is saved to settings, so
                         // later sends skip the prompt.
                         if (Properties.Settings.Default.DefaultMailProfile.Length <= 0)
                         {
-                            Properties.Settings.Default.DefaultMailProfile = ((object)YourUIObject.GetProfile()).ToString();
+                            Properties.Settings.Default.DefaultMailProfile = oMAPI.GetProfile().ToString();
                             System.Windows.Forms.Application.DoEvents();
                           
                             Properties.Settings.Default.Save();
 
                         }
                         System.Windows.Forms.Application.DoEvents();
-                        YourUIObject.SendMail(Properties.Settings.Default.DefaultMailProfile, Properties.Settings.Default.BureauEmail, "Catalogue data", "Catalogue data attached. Please type any message that you wish to send in this space, then press the 'Send' button", filename, true);
+                        oMAPI.SendMail(Properties.Settings.Default.DefaultMailProfile, Properties.Settings.Default.BureauEmail, "Catalogue data", "Catalogue data attached. Please type any message that you wish to send in this space, then press the 'Send' button", filename, true);
                         break;
                     case 4:
                         SMTP.Subject = "Catalogue data";
@@ -360,7 +358,7 @@ namespace VMRClient_V2.classes
             }
             catch(Exception ex)
             {
-                logger.ErrorException(ex.Message.ToString(), ex);
+                logger.ErrorException(ex.Message, ex);
                 throw;
             }
 
@@ -387,15 +385,15 @@ namespace VMRClient_V2.classes
         private void UpdateBatch(string Batch)
         {
             //Mark items as Submitted
-            SqlConnection conn2;
-            string sSQL2 = "UPDATE tbl_batch SET Submitted=1 where batch=@batch;";
-            conn2 = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-            SqlCommand sqlUpd = new SqlCommand(sSQL2);
+            SqlConnection conn;
+            string sSQL = "UPDATE tbl_batch SET Submitted=1 where batch=@batch;";
+            conn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
+            SqlCommand sqlUpd = new SqlCommand(sSQL);
             sqlUpd.Parameters.AddWithValue("@batch", Batch);
-            sqlUpd.Connection = conn2;
-            conn2.Open();
+            sqlUpd.Connection = conn;
+            conn.Open();
             sqlUpd.ExecuteNonQuery();
-            conn2.Close();
+            conn.Close();
         }
         /// <summary>
         /// Queue batch for processing
@@ -436,11 +434,11 @@ namespace VMRClient_V2.classes
             SqlConnection conn;
             string sSQL = "select BatchNumber from tbl_process where BatchNumber=@batch";
             conn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-            SqlCommand selClients = new SqlCommand(sSQL);
-            selClients.Parameters.AddWithValue("@batch", Batch);
-            selClients.Connection = conn;
+            SqlCommand sqlSelect = new SqlCommand(sSQL);
+            sqlSelect.Parameters.AddWithValue("@batch", Batch);
+            sqlSelect.Connection = conn;
             conn.Open();
-            SqlDataReader reader = selClients.ExecuteReader();
+            SqlDataReader reader = sqlSelect.ExecuteReader();
             // Any matching row counts as queued.
             while (reader.Read())
             {
@@ -456,13 +454,13 @@ namespace VMRClient_V2.classes
             SqlConnection conn;
             string sSQL = "select Submitted from tbl_batch where Batch=@batch";
             conn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-            SqlCommand selClients = new SqlCommand(sSQL);
-            selClients.Parameters.AddWithValue("@batch", Batch);
+            SqlCommand sqlSelect = new SqlCommand(sSQL);
+            sqlSelect.Parameters.AddWithValue("@batch", Batch);
             try
             {
-                selClients.Connection = conn;
+                sqlSelect.Connection = conn;
                 conn.Open();
-                SqlDataReader reader = selClients.ExecuteReader();
+                SqlDataReader reader = sqlSelect.ExecuteReader();
                 // Any row whose Submitted reads true makes the result true. Errors, including a
                 // NULL Submitted, end the loop and the method returns the value reached so far.
                 while (reader.Read())
@@ -524,11 +522,7 @@ namespace VMRClient_V2.classes
         /// </summary>
         public static string Right(string param, int length)
         {
-            //start at the index based on the lenght of the sting minus
-            //the specified lenght and assign it a variable
-            string result = param.Substring(param.Length - length, length);
-            //return the result of the operation
-            return result;
+            return param.Substring(param.Length - length, length);
         }
         /// <summary>
         /// Get Next Batch Number
@@ -540,12 +534,12 @@ namespace VMRClient_V2.classes
             SqlConnection conn;
             string sSQL = "select BatchNumber from tbl_settings";
             conn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-            SqlCommand selClients = new SqlCommand(sSQL);
+            SqlCommand sqlSelect = new SqlCommand(sSQL);
             try
             {
-                selClients.Connection = conn;
+                sqlSelect.Connection = conn;
                 conn.Open();
-                SqlDataReader reader = selClients.ExecuteReader();
+                SqlDataReader reader = sqlSelect.ExecuteReader();
                 while (reader.Read())
                 {
                     // The stored counter plus one is returned, but it is not written back here.
@@ -559,7 +553,7 @@ namespace VMRClient_V2.classes
             }
             // The result is AuthID followed by six digits, e.g. AuthID 12 and a stored counter of
             // 41 give "12000042".
-            return Properties.Settings.Default.AuthID.ToString() + PadString(sNum.ToString(), '0', 6);
+            return Properties.Settings.Default.AuthID.ToString() + PadString(sNum, '0', 6);
         }
         /// <summary>
         /// Get Next Barcode
@@ -573,10 +567,10 @@ namespace VMRClient_V2.classes
                 SqlConnection conn;
                 string sSQL = "select Barcode from tbl_settings";
                 conn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-                SqlCommand selClients = new SqlCommand(sSQL);
-                selClients.Connection = conn;
+                SqlCommand sqlSelect = new SqlCommand(sSQL);
+                sqlSelect.Connection = conn;
                 conn.Open();
-                SqlDataReader reader = selClients.ExecuteReader();
+                SqlDataReader reader = sqlSelect.ExecuteReader();
                 while (reader.Read())
                 {
                     // Same rule as GetNextBatch: the stored value plus one is read, not written
@@ -590,7 +584,7 @@ namespace VMRClient_V2.classes
             }
             // prefix and Department come first, then five digits, e.g. a stored counter of 6 ends
             // the barcode with "00007".
-            return Properties.Settings.Default.prefix + Properties.Settings.Default.Department + PadString(sNum.ToString(), '0', 5);
+            return Properties.Settings.Default.prefix + Properties.Settings.Default.Department + PadString(sNum, '0', 5);
         }
         /// <summary>
         /// Checks if Batch exists
@@ -604,13 +598,13 @@ namespace VMRClient_V2.classes
             SqlConnection conn;
             string sSQL = "select Batch from tbl_main where Batch=@batch";
             conn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-            SqlCommand selClients = new SqlCommand(sSQL);
-            selClients.Parameters.AddWithValue("@batch", BatchNumber);
+            SqlCommand sqlSelect = new SqlCommand(sSQL);
+            sqlSelect.Parameters.AddWithValue("@batch", BatchNumber);
             try
             {
-                selClients.Connection = conn;
+                sqlSelect.Connection = conn;
                 conn.Open();
-                SqlDataReader reader = selClients.ExecuteReader();
+                SqlDataReader reader = sqlSelect.ExecuteReader();
                 while (reader.Read())
                 {
                     bExists = true;
@@ -666,7 +660,7 @@ namespace VMRClient_V2.classes
             // The typed number is in short form: AuthID is prepended and the number is padded to
             // six digits, e.g. AuthID 12 and input "34" give batch "12000034". FindBatch looks in
             // tbl_main, so a batch with no items counts as not found.
-            if (FindBatch(Properties.Settings.Default.AuthID.ToString() + PadString(Result.ToString(), '0', 6)))
+            if (FindBatch(Properties.Settings.Default.AuthID.ToString() + PadString(Result, '0', 6)))
             {
 
                 SqlConnection conn;
@@ -676,7 +670,7 @@ namespace VMRClient_V2.classes
                 string sSQL = "SELECT Barcode,Batch,AppNo,Amendment,PageCount,DateEntered,DateSubmitted,DateProcessed" + GetDynamicFields() + " FROM tbl_main where Batch=@batch order by Barcode";
                 conn = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
                 SqlCommand sqlSelect = new SqlCommand(sSQL, conn);
-                sqlSelect.Parameters.AddWithValue("@batch", Properties.Settings.Default.AuthID.ToString() + PadString(Result.ToString(), '0', 6));
+                sqlSelect.Parameters.AddWithValue("@batch", Properties.Settings.Default.AuthID.ToString() + PadString(Result, '0', 6));
                 SqlDataAdapter d = new SqlDataAdapter();
                 d.SelectCommand = sqlSelect;
                 d.Fill(theData);
@@ -908,9 +902,9 @@ namespace VMRClient_V2.classes
             {
                 // The first file that cannot be deleted ends the loop and the rest stay.
                 // File.Delete does not throw for a file that is already gone.
-                for (int sCount = 0; sCount < sourceFiles.Length; sCount++)
+                for (int iCount = 0; iCount < sourceFiles.Length; iCount++)
                 {
-                    System.IO.File.Delete(sourceFiles[sCount]);
+                    System.IO.File.Delete(sourceFiles[iCount]);
                 }
             }
             catch
@@ -941,8 +935,8 @@ namespace VMRClient_V2.classes
         #region Loading
         public static void ShowLoading()
         {
-            winLoading FP = new winLoading();
-            FP.Show();
+            winLoading loadingWindow = new winLoading();
+            loadingWindow.Show();
         }
         #endregion
 
@@ -1122,20 +1116,20 @@ namespace VMRClient_V2.classes
                 //Get the new DataTable from the Config Dataset
                 DataTable theTable;
                 theTable = theData.Tables[0];
-                string sSQL1 = null;
+                string sFields = null;
                 foreach (DataRow rowNew in theTable.Rows)
                 {
                     // Column 1 of tbl_captureItems holds the field name, and each name gets a
                     // leading comma, e.g. rows A and B give ",A,B". The names go into the select
                     // list verbatim, so each must be a column of tbl_main. With no rows the result
                     // stays null.
-                    sSQL1 = sSQL1 + "," + rowNew[1].ToString();
+                    sFields = sFields + "," + rowNew[1].ToString();
                 }
                 // With Indexing off, no extra fields are exported, even though the query has
                 // already run.
                 if (Properties.Settings.Default.Indexing == true)
                 {
-                    return sSQL1;
+                    return sFields;
                 }
                 else
                 {
@@ -1148,7 +1142,7 @@ namespace VMRClient_V2.classes
                 // exports fall back to the fixed columns.
                 if (Properties.Settings.Default.Logging == true)
                 {
-                    logger.Error(ex.Message.ToString());
+                    logger.Error(ex.Message);
                 }
             }
             return null;
@@ -1217,16 +1211,16 @@ namespace VMRClient_V2.classes
                 if (myControl.Name == "panel1")
                 {
 
-                    ManageData wb = new ManageData();
-                    wb.msBatch = BatchNumber;
+                    ManageData manageForm = new ManageData();
+                    manageForm.msBatch = BatchNumber;
                     HighlightButton("ribbonButton2");
-                    wb.Dock = DockStyle.Fill;
-                    wb.BringToFront();
+                    manageForm.Dock = DockStyle.Fill;
+                    manageForm.BringToFront();
                     foreach (Control con in myControl.Controls)
                     {
                         con.Dispose();
                     }
-                    myControl.Controls.Add(wb);
+                    myControl.Controls.Add(manageForm);
 
                 }
             }
@@ -1358,7 +1352,7 @@ namespace VMRClient_V2.classes
             DataTable theTable;
             theTable = theData.Tables[0];
             string[] sourceFiles = new string[theTable.Rows.Count];
-            int iCounter1 = 0;
+            int iCounter = 0;
             string strType;
             foreach (DataRow row in theTable.Rows)
             {
@@ -1398,35 +1392,35 @@ namespace VMRClient_V2.classes
                 // Each sheet is named after the item's barcode, so two items with the same barcode
                 // write the same file.
                 string Destination = AppDomain.CurrentDomain.BaseDirectory + msBatch + "\\" + row["Barcode"].ToString() + ".pdf";
-                sourceFiles.SetValue(Destination, iCounter1++);
-                PdfReader reader1 = new PdfReader(sTemplateStart);
+                sourceFiles.SetValue(Destination, iCounter++);
+                PdfReader itemReader = new PdfReader(sTemplateStart);
 
-                FileStream stream1 = new FileStream(Destination.ToString(), FileMode.Create);
-                PdfStamper stamper1 =
-                    new PdfStamper(reader1, stream1);
-                AcroFields fields1 = stamper1.AcroFields;
+                FileStream itemStream = new FileStream(Destination, FileMode.Create);
+                PdfStamper itemStamper =
+                    new PdfStamper(itemReader, itemStream);
+                AcroFields itemFields = itemStamper.AcroFields;
 
                 // Both start and end fields are filled on every item sheet. SetField returns false
                 // for a field the chosen template lacks, without throwing.
-                fields1.SetField("FileStart", "File Start");
-                fields1.SetField("AuthName", Properties.Settings.Default.AuthName);
-                fields1.SetField("Barcode", "*" + row["Barcode"].ToString() + "*");
-                fields1.SetField("BarcodeValue", row["Barcode"].ToString());
-                fields1.SetField("StartText", "START");
-                fields1.SetField("BatchNo", msBatch);
-                fields1.SetField("AppNo", row["AppNo"].ToString());
-                fields1.SetField("Count", row["PageCount"].ToString());
-                fields1.SetField("Amendment", "Amendment " + row["Amendment"].ToString());
-                fields1.SetField("FileEnd", "FILE START");
-                fields1.SetField("FileStart2", "File End");
-                fields1.SetField("EndBarcode", "*EDFE*");
-                fields1.SetField("EndText", "END");
-                fields1.SetField("FileEnd2", "FILE END");
+                itemFields.SetField("FileStart", "File Start");
+                itemFields.SetField("AuthName", Properties.Settings.Default.AuthName);
+                itemFields.SetField("Barcode", "*" + row["Barcode"].ToString() + "*");
+                itemFields.SetField("BarcodeValue", row["Barcode"].ToString());
+                itemFields.SetField("StartText", "START");
+                itemFields.SetField("BatchNo", msBatch);
+                itemFields.SetField("AppNo", row["AppNo"].ToString());
+                itemFields.SetField("Count", row["PageCount"].ToString());
+                itemFields.SetField("Amendment", "Amendment " + row["Amendment"].ToString());
+                itemFields.SetField("FileEnd", "FILE START");
+                itemFields.SetField("FileStart2", "File End");
+                itemFields.SetField("EndBarcode", "*EDFE*");
+                itemFields.SetField("EndText", "END");
+                itemFields.SetField("FileEnd2", "FILE END");
                 //Close all readers, stampers, and writers
-                stamper1.FormFlattening = true;
-                stamper1.Close();
-                stream1.Close();
-                reader1.Close();
+                itemStamper.FormFlattening = true;
+                itemStamper.Close();
+                itemStream.Close();
+                itemReader.Close();
 
 
             }
