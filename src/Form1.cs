@@ -239,9 +239,9 @@ namespace VMRClient_V2
             {
                 con.Dispose();
             }
-            VMRClient_V2.Controls.Search obj = new VMRClient_V2.Controls.Search();
-            obj.Dock = DockStyle.Fill;
-            panel1.Controls.Add(obj);
+            VMRClient_V2.Controls.Search searchForm = new VMRClient_V2.Controls.Search();
+            searchForm.Dock = DockStyle.Fill;
+            panel1.Controls.Add(searchForm);
         }
         #endregion
         #region "Functions"
@@ -328,12 +328,12 @@ namespace VMRClient_V2
             Cursor.Current = Cursors.WaitCursor;
 
             Matrix.RemoveHightlight();
-           Thread demoThread = new Thread(new ThreadStart(this.ShowCapture));
-            demoThread.Start();
-            while (!demoThread.IsAlive)
+           Thread captureThread = new Thread(new ThreadStart(this.ShowCapture));
+            captureThread.Start();
+            while (!captureThread.IsAlive)
             {
-                demoThread.Abort();
-                demoThread.Join();
+                captureThread.Abort();
+                captureThread.Join();
             }
             Cursor.Current = Cursors.Default;
         }
@@ -370,9 +370,9 @@ namespace VMRClient_V2
             catch
             {
                 // Any exception while building the capture view shows the Error control instead.
-                VMRClient_V2.Controls.Error obj = new VMRClient_V2.Controls.Error();
-                obj.Dock = DockStyle.Fill;
-                panel1.Controls.Add(obj);
+                VMRClient_V2.Controls.Error errorForm = new VMRClient_V2.Controls.Error();
+                errorForm.Dock = DockStyle.Fill;
+                panel1.Controls.Add(errorForm);
                 
             }
         }
@@ -621,7 +621,7 @@ namespace VMRClient_V2
                 }
            catch (Exception ex)
                 {
-                   logger.ErrorException(ex.Message.ToString(), ex);
+                   logger.ErrorException(ex.Message, ex);
                 }
 
 
@@ -724,10 +724,10 @@ namespace VMRClient_V2
                 // for the label.
                 string SQLString = "SELECT TOP 12 submitted,Batch,DateAdded FROM tbl_batch order by id desc";
                 SqlConnection connection = new SqlConnection(Properties.Settings.Default.VMRConnectionString);
-                SqlDataAdapter command = new SqlDataAdapter(SQLString, connection);
+                SqlDataAdapter adapter = new SqlDataAdapter(SQLString, connection);
                 DataSet ds = new DataSet();
-                command.SelectCommand = new SqlCommand(SQLString, connection);
-                command.Fill(ds);
+                adapter.SelectCommand = new SqlCommand(SQLString, connection);
+                adapter.Fill(ds);
                 connection.Close();
                 StringCollection files = new StringCollection();
                 {
