@@ -24,7 +24,7 @@ namespace VMRClient_V2.Controls
         private mRibbon.RibbonItem ribbonItem1;
         private Label label3;
         private Label label2;
-        private ComboBox txt_BackOfficeField;
+        private ComboBox cb_BackOfficeField;
         private TextBox txt_linkinglabel;
         private Label label5;
         private ComboBox cb_tablename;
@@ -44,15 +44,13 @@ namespace VMRClient_V2.Controls
 
             try
             {
-                cb_tablename.SelectedText = Properties.Settings.Default.BackOfficeTable.ToString();
+                cb_tablename.SelectedText = Properties.Settings.Default.BackOfficeTable;
                 // FindStringExact returns -1 when the saved table is not listed, and setting -1
                 // clears the selection.
-                var change = cb_tablename.FindStringExact(Properties.Settings.Default.BackOfficeTable.ToString());
-                cb_tablename.SelectedIndex = change;
+                cb_tablename.SelectedIndex = cb_tablename.FindStringExact(Properties.Settings.Default.BackOfficeTable);
 
-                txt_BackOfficeField.SelectedText = Properties.Settings.Default.BackOfficeID.ToString();
-                var change2 = txt_BackOfficeField.FindStringExact(Properties.Settings.Default.BackOfficeID.ToString());
-                txt_BackOfficeField.SelectedIndex = change2;
+                cb_BackOfficeField.SelectedText = Properties.Settings.Default.BackOfficeID;
+                cb_BackOfficeField.SelectedIndex = cb_BackOfficeField.FindStringExact(Properties.Settings.Default.BackOfficeID);
             }
             catch{}
         }
@@ -72,7 +70,7 @@ namespace VMRClient_V2.Controls
             this.cb_tablename = new ComboBox();
             this.txt_linkinglabel = new TextBox();
             this.label5 = new Label();
-            this.txt_BackOfficeField = new ComboBox();
+            this.cb_BackOfficeField = new ComboBox();
             this.label2 = new Label();
             this.txt_TableName = new TextBox();
             this.label1 = new Label();
@@ -97,7 +95,7 @@ namespace VMRClient_V2.Controls
             this.panel2.Controls.Add(this.cb_tablename);
             this.panel2.Controls.Add(this.txt_linkinglabel);
             this.panel2.Controls.Add(this.label5);
-            this.panel2.Controls.Add(this.txt_BackOfficeField);
+            this.panel2.Controls.Add(this.cb_BackOfficeField);
             this.panel2.Controls.Add(this.label2);
             this.panel2.Controls.Add(this.txt_TableName);
             this.panel2.Controls.Add(this.label1);
@@ -132,14 +130,14 @@ namespace VMRClient_V2.Controls
             this.label5.TabIndex = 72;
             this.label5.Text = "Linking Label Text:";
             //
-            // txt_BackOfficeField
+            // cb_BackOfficeField
             //
-            this.txt_BackOfficeField.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
-            this.txt_BackOfficeField.FormattingEnabled = true;
-            this.txt_BackOfficeField.Location = new Point(143, 58);
-            this.txt_BackOfficeField.Name = "txt_BackOfficeField";
-            this.txt_BackOfficeField.Size = new Size(306, 21);
-            this.txt_BackOfficeField.TabIndex = 70;
+            this.cb_BackOfficeField.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
+            this.cb_BackOfficeField.FormattingEnabled = true;
+            this.cb_BackOfficeField.Location = new Point(143, 58);
+            this.cb_BackOfficeField.Name = "cb_BackOfficeField";
+            this.cb_BackOfficeField.Size = new Size(306, 21);
+            this.cb_BackOfficeField.TabIndex = 70;
             //
             // label2
             //
@@ -311,9 +309,9 @@ namespace VMRClient_V2.Controls
         {
             // With no table or field selected, the saved ones are kept.
             Properties.Settings.Default.BackOfficeTable = cb_tablename.SelectedItem?.ToString() ?? Properties.Settings.Default.BackOfficeTable;
-            Properties.Settings.Default.BackOfficeID = txt_BackOfficeField.SelectedItem?.ToString() ?? Properties.Settings.Default.BackOfficeID;
-            Properties.Settings.Default.LinkingLabel = txt_linkinglabel.Text.ToString();
-            Properties.Settings.Default.Schema = txt_SchemaName.Text.ToString();
+            Properties.Settings.Default.BackOfficeID = cb_BackOfficeField.SelectedItem?.ToString() ?? Properties.Settings.Default.BackOfficeID;
+            Properties.Settings.Default.LinkingLabel = txt_linkinglabel.Text;
+            Properties.Settings.Default.Schema = txt_SchemaName.Text;
             Properties.Settings.Default.Save();
           
 
@@ -342,15 +340,15 @@ namespace VMRClient_V2.Controls
             }
 
 
-            using (SqlConnection cn2 = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
+            using (SqlConnection cn = new SqlConnection(Properties.Settings.Default.VMRConnectionString))
             {
-                String s_query2 = "UPDATE tbl_captureItems SET Lookup=1 where MapTo=@MapTo";
-                SqlCommand command2 = new SqlCommand(s_query2);
-                command2.Parameters.AddWithValue("@MapTo", (object)LookupField ?? DBNull.Value);
-                command2.Connection = cn2;
-                cn2.Open();
-                command2.ExecuteNonQuery();
-                cn2.Close();
+                String s_query = "UPDATE tbl_captureItems SET Lookup=1 where MapTo=@MapTo";
+                SqlCommand command = new SqlCommand(s_query);
+                command.Parameters.AddWithValue("@MapTo", (object)LookupField ?? DBNull.Value);
+                command.Connection = cn;
+                cn.Open();
+                command.ExecuteNonQuery();
+                cn.Close();
             }
 
            
@@ -374,12 +372,12 @@ namespace VMRClient_V2.Controls
 
         private void CloseWindow()
         {
-            var cb = new Controls.navigation2();
-            cb.Visible = true;
-            cb.Dock = DockStyle.Fill;
+            var nav = new Controls.navigation2();
+            nav.Visible = true;
+            nav.Dock = DockStyle.Fill;
             // The navigation control must be added before Dispose, because disposing removes this
             // control from Parent.
-            Parent.Controls.Add(cb);
+            Parent.Controls.Add(nav);
             GC.Collect();
             Dispose();
             classes.Matrix.HighlightButton("ribbonButton9");
@@ -391,7 +389,7 @@ namespace VMRClient_V2.Controls
         /// </summary>
         private DataTable QueryBackOffice()
         {
-            DataTable DataTable1 = new DataTable("Mapping");
+            DataTable mappingTable = new DataTable("Mapping");
 
             try
             {
@@ -407,20 +405,20 @@ namespace VMRClient_V2.Controls
                 DataColumn MapTo = new DataColumn();
                 MapTo.DataType = System.Type.GetType("System.String");
                 MapTo.ColumnName = "MapTo";
-                DataTable1.Columns.Add(MapTo);
+                mappingTable.Columns.Add(MapTo);
 
                 foreach (DataColumn dc in ds.Tables[0].Columns)
                 {
-                    DataRow dr = DataTable1.NewRow();
-                    dr["MapTo"] = dc.ColumnName.ToString();
-                    DataTable1.Rows.Add(dr);
+                    DataRow dr = mappingTable.NewRow();
+                    dr["MapTo"] = dc.ColumnName;
+                    mappingTable.Rows.Add(dr);
                 }
 
                 myConnection.Close();
             }
             catch { }
 
-            return DataTable1;
+            return mappingTable;
 
         }
 
@@ -439,7 +437,7 @@ namespace VMRClient_V2.Controls
                         destinationConnection.Open();
                         // The list is cleared only after Open succeeds, so a failed connection
                         // keeps the previous fields.
-                        txt_BackOfficeField.Items.Clear();
+                        cb_BackOfficeField.Items.Clear();
 
                         // The restrictions are catalog, schema and table name, so only the
                         // selected table's columns are returned.
@@ -448,7 +446,7 @@ namespace VMRClient_V2.Controls
 
                         foreach (DataRow dataRow in schemaTable.Rows)
                         {
-                            txt_BackOfficeField.Items.Add(dataRow["COLUMN_NAME"].ToString());
+                            cb_BackOfficeField.Items.Add(dataRow["COLUMN_NAME"].ToString());
                         }
 
                     }

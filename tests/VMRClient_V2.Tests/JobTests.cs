@@ -440,7 +440,7 @@ public class JobTests : UiTest
                 v.Find<RB>("ribbonButton1").PerformClick();
                 Assert.Equal("Linked", S.Default.LinkingLabel);
                 Assert.Equal("Kept", S.Default.BackOfficeTable);
-                var ids = v.Find<ComboBox>("txt_BackOfficeField");
+                var ids = v.Find<ComboBox>("cb_BackOfficeField");
                 ids.Items.Add(field);
                 ids.SelectedIndex = 0;
                 ids.Select(field.Length, 0);
