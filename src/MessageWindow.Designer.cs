@@ -29,7 +29,7 @@ namespace VMRClient_V2
         private void InitializeComponent()
         {
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.flowLayoutPanel1 = new global::System.Windows.Forms.FlowLayoutPanel();
+            this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
             Label1 = new C1.Win.C1SuperTooltip.C1SuperLabel();
             Label2 = new C1.Win.C1SuperTooltip.C1SuperLabel();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
@@ -38,16 +38,16 @@ namespace VMRClient_V2
             // pictureBox1
             // 
             this.pictureBox1.Image = global::VMRClient_V2.Properties.Resources.Help_and_Support;
-            this.pictureBox1.Location = new global::System.Drawing.Point(6, 7);
+            this.pictureBox1.Location = new System.Drawing.Point(6, 7);
             this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new global::System.Drawing.Size(59, 61);
+            this.pictureBox1.Size = new System.Drawing.Size(59, 61);
             this.pictureBox1.TabIndex = 0;
             this.pictureBox1.TabStop = false;
             // 
             // flowLayoutPanel1
             // 
-            this.flowLayoutPanel1.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
-            this.flowLayoutPanel1.FlowDirection = global::System.Windows.Forms.FlowDirection.RightToLeft;
+            this.flowLayoutPanel1.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.flowLayoutPanel1.FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft;
             this.flowLayoutPanel1.Location = new System.Drawing.Point(-2, 76);
             this.flowLayoutPanel1.Name = "flowLayoutPanel1";
             this.flowLayoutPanel1.Size = new System.Drawing.Size(399, 50);
@@ -77,7 +77,7 @@ namespace VMRClient_V2
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.FromArgb(70, 70, 70);
-            this.ClientSize = new global::System.Drawing.Size(396, 125);
+            this.ClientSize = new System.Drawing.Size(396, 125);
             this.ControlBox = false;
             this.Controls.Add(this.flowLayoutPanel1);
             this.Controls.Add(this.Label2);
@@ -96,8 +96,8 @@ namespace VMRClient_V2
 
         #endregion
 
-        private global::System.Windows.Forms.PictureBox pictureBox1;
-        private global::System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
+        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
         private C1.Win.C1SuperTooltip.C1SuperLabel Label1;
         private C1.Win.C1SuperTooltip.C1SuperLabel Label2;
 

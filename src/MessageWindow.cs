@@ -35,57 +35,57 @@ namespace VMRClient_V2
             {
                 // Any value other than OK, OKCancel or YesNo adds no buttons.
                 case MessageBoxButtons.OK:
-                    var glassButton = new GlassButton
+                    var okButton = new GlassButton
                     {
                         DialogResult = DialogResult.OK,
                         Text = "OK",
                         GlowColor = Color.Orange
                     };
-                    glassButton.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton);
+                    okButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(okButton);
                     break;
                 case MessageBoxButtons.OKCancel:
-                    var glassButton1 = new GlassButton
+                    var acceptButton = new GlassButton
                     {
                         DialogResult = DialogResult.OK,
                         Text = "OK",
                         GlowColor = Color.Orange
                     };
-                    glassButton1.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton1);
+                    acceptButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(acceptButton);
                     // The panel flows right to left, so child index 0 sits rightmost. After both
                     // SetChildIndex calls, Cancel (index 0) is at the right edge and OK (index 1)
                     // is to its left. The same order holds for Yes and No below.
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton1, 1);
-                    var glassButton2 = new GlassButton
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(acceptButton, 1);
+                    var cancelButton = new GlassButton
                     {
                         DialogResult = DialogResult.Cancel,
                         Text = "Cancel",
                         GlowColor = Color.Orange
                     };
-                    glassButton2.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton2);
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton2, 0);
+                    cancelButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(cancelButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(cancelButton, 0);
                     break;
                 case MessageBoxButtons.YesNo:
-                    var glassButton3 = new GlassButton
+                    var yesButton = new GlassButton
                     {
                         DialogResult = DialogResult.Yes,
                         Text = "Yes",
                         GlowColor = Color.Orange
                     };
-                    glassButton3.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton3);
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton3, 1);
-                    var glassButton4 = new GlassButton
+                    yesButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(yesButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(yesButton, 1);
+                    var noButton = new GlassButton
                     {
                         DialogResult = DialogResult.No,
                         Text = "No",
                         GlowColor = Color.Orange
                     };
-                    glassButton4.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton4);
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton4, 0);
+                    noButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(noButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(noButton, 0);
                     break;
             }
 
@@ -132,7 +132,7 @@ namespace VMRClient_V2
             newWindow.Label1.Text = MessageText;
             newWindow.Label2.Text = ErrorMessage;
             // Both buttons are created up front, but only the OK case adds them to the panel.
-            var button1 = new GlassButton();
+            var okButton = new GlassButton();
             var errorButton = new GlassButton();
             //create buttons based off of the messageBoxButtons supplied in the constructor.
             switch (messageBoxButtons)
@@ -148,45 +148,45 @@ namespace VMRClient_V2
                     newWindow.flowLayoutPanel1.Controls.Add(errorButton);
                     newWindow.flowLayoutPanel1.Controls.SetChildIndex(errorButton, 1);
 
-                    button1.DialogResult = DialogResult.OK;
-                    button1.Text = "OK";
-                    button1.GlowColor = Color.Orange;
-                    button1.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(button1);
+                    okButton.DialogResult = DialogResult.OK;
+                    okButton.Text = "OK";
+                    okButton.GlowColor = Color.Orange;
+                    okButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(okButton);
                     // OK takes index 0 and so sits rightmost, with View Error to its left.
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(button1, 0);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(okButton, 0);
                     break;
                 case MessageBoxButtons.OKCancel:
-                    var glassButton3 = new GlassButton();
-                    glassButton3.DialogResult = DialogResult.OK;
-                    glassButton3.Text = "OK";
-                    glassButton3.GlowColor = Color.Orange;
-                    glassButton3.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton3);
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton3, 1);
-                    var glassButton4 = new GlassButton();
-                    glassButton4.DialogResult = DialogResult.Cancel;
-                    glassButton4.Text = "Cancel";
-                    glassButton4.GlowColor = Color.Orange;
-                    glassButton4.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton4);
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton4, 0);
+                    var acceptButton = new GlassButton();
+                    acceptButton.DialogResult = DialogResult.OK;
+                    acceptButton.Text = "OK";
+                    acceptButton.GlowColor = Color.Orange;
+                    acceptButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(acceptButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(acceptButton, 1);
+                    var cancelButton = new GlassButton();
+                    cancelButton.DialogResult = DialogResult.Cancel;
+                    cancelButton.Text = "Cancel";
+                    cancelButton.GlowColor = Color.Orange;
+                    cancelButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(cancelButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(cancelButton, 0);
                     break;
                 case MessageBoxButtons.YesNo:
-                    var glassButton1 = new GlassButton();
-                    glassButton1.DialogResult = DialogResult.Yes;
-                    glassButton1.Text = "Yes";
-                    glassButton1.GlowColor = Color.Orange;
-                    glassButton1.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton1);
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton1, 1);
-                    var glassButton2 = new GlassButton();
-                    glassButton2.DialogResult = DialogResult.No;
-                    glassButton2.Text = "No";
-                    glassButton2.GlowColor = Color.Orange;
-                    glassButton2.Click += buttonClick;
-                    newWindow.flowLayoutPanel1.Controls.Add(glassButton2);
-                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(glassButton2, 0);
+                    var yesButton = new GlassButton();
+                    yesButton.DialogResult = DialogResult.Yes;
+                    yesButton.Text = "Yes";
+                    yesButton.GlowColor = Color.Orange;
+                    yesButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(yesButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(yesButton, 1);
+                    var noButton = new GlassButton();
+                    noButton.DialogResult = DialogResult.No;
+                    noButton.Text = "No";
+                    noButton.GlowColor = Color.Orange;
+                    noButton.Click += buttonClick;
+                    newWindow.flowLayoutPanel1.Controls.Add(noButton);
+                    newWindow.flowLayoutPanel1.Controls.SetChildIndex(noButton, 0);
                     break;
             }
 
