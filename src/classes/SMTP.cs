@@ -61,9 +61,6 @@ namespace VMRClient_V2.classes
             System.Net.NetworkCredential cred = new NetworkCredential(VMRClient_V2.Properties.Settings.Default.SMTPUsername, VMRClient_V2.Properties.Settings.Default.SMTPPassword);
             sc.UseDefaultCredentials = false;
             sc.Credentials = cred;
-                                
-            MailAddress ToAddress = new MailAddress(RecipAddress,"");
-            MailAddress FromAddress = new MailAddress(SenderAddress);
 
             MailMessage mail = new MailMessage(SenderAddress, RecipAddress);
 
