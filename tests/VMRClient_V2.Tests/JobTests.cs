@@ -11,7 +11,7 @@ using Xunit;
 using RB = mRibbon.RibbonButton;
 using S = VMRClient_V2.Properties.Settings;
 
-/// <summary>One test per job of JOBS.md, driven through Form1 as a user drives it.</summary>
+/// <summary>One test per job of the client, driven through Form1 as a user drives it.</summary>
 public class JobTests : UiTest
 {
     static string Base { get { return AppDomain.CurrentDomain.BaseDirectory; } }
@@ -21,7 +21,7 @@ public class JobTests : UiTest
     static ManageData Manage(Db.Batch b) { UI.Main.LoadDocument(b.Full); UI.Pump(); return Assert.IsType<ManageData>(UI.View); }
 
     [Fact]
-    public void J01_Start_shows_home_captions_recent_batches_and_hides_xml_buttons()
+    public void Start_shows_home_captions_recent_batches_and_hides_xml_buttons()
     {
         Run(() =>
         {
@@ -55,7 +55,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J02_Main_menu_brings_back_the_home_view_pressed()
+    public void Main_menu_brings_back_the_home_view_pressed()
     {
         Run(() =>
         {
@@ -69,7 +69,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J03_Create_batch_saves_items_moves_counters_and_lists_the_batch()
+    public void Create_batch_saves_items_moves_counters_and_lists_the_batch()
     {
         Run(() =>
         {
@@ -106,7 +106,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J04_Manage_batch_reports_unknown_numbers_and_opens_known_ones()
+    public void Manage_batch_reports_unknown_numbers_and_opens_known_ones()
     {
         Run(() =>
         {
@@ -124,7 +124,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J05_Recent_batch_entry_opens_it_in_manage()
+    public void Recent_batch_entry_opens_it_in_manage()
     {
         Run(() =>
         {
@@ -138,7 +138,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J06a_Remove_item_asks_first_and_removes_on_yes()
+    public void Remove_item_asks_first_and_removes_on_yes()
     {
         Run(() =>
         {
@@ -161,7 +161,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J06b_Print_sheets_writes_start_item_and_end_pdfs()
+    public void Print_sheets_writes_start_item_and_end_pdfs()
     {
         Run(() =>
         {
@@ -176,7 +176,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J06c_Queue_marks_the_batch_queued_once()
+    public void Queue_marks_the_batch_queued_once()
     {
         Run(() =>
         {
@@ -192,7 +192,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J06d_Submit_registers_each_item_and_ticks_the_recent_entry()
+    public void Submit_registers_each_item_and_ticks_the_recent_entry()
     {
         Run(() =>
         {
@@ -222,7 +222,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J06e_Submit_by_email_mails_the_batch_file()
+    public void Submit_by_email_mails_the_batch_file()
     {
         Run(() =>
         {
@@ -248,7 +248,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J07_Review_lists_catalogued_items_with_their_vmr_number()
+    public void Review_lists_catalogued_items_with_their_vmr_number()
     {
         Run(() =>
         {
@@ -263,7 +263,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J08_Export_writes_an_excel_workbook_for_a_batch_and_xml_for_all()
+    public void Export_writes_an_excel_workbook_for_a_batch_and_xml_for_all()
     {
         Run(() =>
         {
@@ -295,7 +295,7 @@ public class JobTests : UiTest
     [InlineData(1)]
     [InlineData(2)]
     [InlineData(4)]
-    public void J09_Send_mails_the_catalogue_by_each_mail_client(int client)
+    public void Send_mails_the_catalogue_by_each_mail_client(int client)
     {
         Run(() =>
         {
@@ -326,7 +326,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J10_Search_finds_items_by_term_and_asks_for_one_when_blank()
+    public void Search_finds_items_by_term_and_asks_for_one_when_blank()
     {
         Run(() =>
         {
@@ -343,7 +343,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J11_Client_settings_are_saved_and_the_connection_tested()
+    public void Client_settings_are_saved_and_the_connection_tested()
     {
         Run(() =>
         {
@@ -362,7 +362,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J12_Ctrl_Alt_M_and_N_toggle_the_admin_group()
+    public void Ctrl_Alt_M_and_N_toggle_the_admin_group()
     {
         Run(() =>
         {
@@ -402,7 +402,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J13_VMR_settings_are_saved_and_the_delegate_shows_xml_buttons()
+    public void VMR_settings_are_saved_and_the_delegate_shows_xml_buttons()
     {
         Run(() => Admin(() =>
         {
@@ -425,7 +425,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J14_Back_office_keeps_unpicked_settings_and_flags_items_mapped_to_the_picked_field()
+    public void Back_office_keeps_unpicked_settings_and_flags_items_mapped_to_the_picked_field()
     {
         string field = "Ref" + Guid.NewGuid().ToString("N").Substring(0, 6);
         Db.Exec("INSERT INTO tbl_captureItems (FieldName,Capture,DisplayOrder,Lookup,MapTo) VALUES (@p0,0,60,0,@p0)", field);
@@ -453,7 +453,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J15_Capture_settings_save_capture_and_order()
+    public void Capture_settings_save_capture_and_order()
     {
         string col = "Cap" + Guid.NewGuid().ToString("N").Substring(0, 6);
         Db.Exec("ALTER TABLE tbl_main ADD " + col + " nvarchar(50)");
@@ -477,7 +477,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J16_Log_viewer_shows_the_logged_events()
+    public void Log_viewer_shows_the_logged_events()
     {
         Run(() => Admin(() =>
         {
@@ -500,7 +500,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J17_About_shows_the_product()
+    public void About_shows_the_product()
     {
         Run(() =>
         {
@@ -511,7 +511,7 @@ public class JobTests : UiTest
     }
 
     [Fact]
-    public void J18_Exit_closes_and_rearms_the_splash()
+    public void Exit_closes_and_rearms_the_splash()
     {
         Run(() =>
         {
