@@ -384,7 +384,7 @@ namespace C1.Win.C1Ribbon
 
         Button MakeButton(RibbonItem item, string text, Image image, Size size, bool large)
         {
-            var button = new Button
+            var button = new FocuslessButton
             {
                 Name = Key(item, text), Text = text, AccessibleName = text, AccessibleDescription = item.ToolTip,
                 Size = size, FlatStyle = FlatStyle.Flat, Enabled = item.Enabled, UseMnemonic = false, Tag = item,
@@ -439,6 +439,13 @@ namespace C1.Win.C1Ribbon
         {
             if (image == null || (image.Width <= max && image.Height <= max)) return image;
             return fitted.GetValue(image, i => new Bitmap(i, max * i.Width / Math.Max(i.Width, i.Height), max * i.Height / Math.Max(i.Width, i.Height)));
+        }
+
+        // Like the ribbon it stands in for, its tabs and buttons take no keyboard focus when clicked,
+        // so the form's own keys still arrive after the ribbon rebuilds its controls.
+        sealed class FocuslessButton : Button
+        {
+            public FocuslessButton() { SetStyle(ControlStyles.Selectable, false); }
         }
 
         // Closes the application menu when the mouse goes down anywhere but on it or its button.
