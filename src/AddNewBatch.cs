@@ -45,56 +45,14 @@ namespace VMRClient_V2
             label3 = new Label();
             ribbonItem1 = new mRibbon.RibbonItem();
             panel2 = new Panel();
-            btnAdd = new mRibbon.RibbonButton();
             dgvItems = new DataGridView();
             panel1.SuspendLayout();
             ((ISupportInitialize)(ribbonItem1)).BeginInit();
             ((ISupportInitialize)(dgvItems)).BeginInit();
             SuspendLayout();
-            //
-            // label4
-            //
-            label4.AutoSize = true;
-            label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            label4.ForeColor = Color.FromArgb(64, 64, 64);
-            label4.Location = new Point(8, 12);
-            label4.Name = "label4";
-            label4.Text = "Create " + Properties.Settings.Default.BatchDesc;
-            //
-            // panel1
-            //
-            panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            panel1.BackColor = Color.WhiteSmoke;
-            panel1.BorderStyle = BorderStyle.FixedSingle;
+            ScreenFrame.Build(this, label4, panel1, label3, ribbonItem1, "Create " + Properties.Settings.Default.BatchDesc, "", ribbonItem1_Click);
             panel1.Controls.Add(dgvItems);
-            panel1.Controls.Add(btnAdd);
             panel1.Controls.Add(panel2);
-            panel1.Controls.Add(ribbonItem1);
-            panel1.Controls.Add(label3);
-            panel1.Location = new Point(14, 54);
-            panel1.Name = "panel1";
-            panel1.Size = new Size(637, 391);
-            //
-            // label3
-            //
-            label3.BackColor = Color.Silver;
-            label3.Dock = DockStyle.Top;
-            label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            label3.Name = "label3";
-            label3.Size = new Size(635, 29);
-            label3.TextAlign = ContentAlignment.MiddleLeft;
-            //
-            // ribbonItem1
-            //
-            ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            ribbonItem1.BackColor = Color.Silver;
-            ribbonItem1.Cursor = Cursors.Hand;
-            ribbonItem1.Image = Properties.Resources.Close_Window;
-            ribbonItem1.Location = new Point(606, 0);
-            ribbonItem1.Name = "ribbonItem1";
-            ribbonItem1.Size = new Size(29, 29);
-            ribbonItem1.TabStop = false;
-            ribbonItem1.Click += new EventHandler(ribbonItem1_Click);
             //
             // panel2: the fixed inputs, then one per capture item
             //
@@ -120,26 +78,12 @@ namespace VMRClient_V2
             dgvItems.Location = new Point(306, 36);
             dgvItems.Name = "dgvItems";
             dgvItems.Size = new Size(322, 264);
-            //
-            // btnAdd
-            //
-            btnAdd.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            btnAdd.Image = Properties.Resources.AddInfo;
-            btnAdd.ImageAlign = ContentAlignment.TopCenter;
-            btnAdd.Location = new Point(10, 304);
-            btnAdd.Name = "btnAdd";
-            btnAdd.Padding = new Padding(2);
-            btnAdd.Size = new Size(78, 72);
-            btnAdd.Text = "Add Item";
-            btnAdd.TextAlign = ContentAlignment.BottomCenter;
-            btnAdd.Click += new EventHandler(btnAdd_Click);
+            btnAdd = ScreenFrame.AddButton(panel1, "btnAdd", "Add Item", Properties.Resources.AddInfo, 10, btnAdd_Click);
             //
             // AddNewBatch
             //
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            Controls.Add(label4);
-            Controls.Add(panel1);
             Name = "AddNewBatch";
             Size = new Size(659, 457);
             panel1.ResumeLayout(false);

@@ -35,12 +35,13 @@ namespace VMRClient_V2
             this.panel1 = new Panel();
             this.label3 = new Label();
             this.ribbonItem1 = new mRibbon.RibbonItem();
-            this.btnSave = new mRibbon.RibbonButton();
             this.dgvCapture = new DataGridView();
             this.panel1.SuspendLayout();
             ((ISupportInitialize)(this.ribbonItem1)).BeginInit();
             ((ISupportInitialize)(this.dgvCapture)).BeginInit();
             this.SuspendLayout();
+            ScreenFrame.Build(this, this.label4, this.panel1, this.label3, this.ribbonItem1, "Capture Settings", "Capture Items", this.ribbonItem1_Click);
+            this.panel1.Controls.Add(this.dgvCapture);
             //
             // dgvCapture
             //
@@ -55,73 +56,12 @@ namespace VMRClient_V2
             this.dgvCapture.Size = new Size(623, 262);
             this.dgvCapture.TabIndex = 1;
             this.dgvCapture.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.dgvCapture_DataBindingComplete);
-            //
-            // label4
-            //
-            this.label4.AutoSize = true;
-            this.label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label4.ForeColor = Color.FromArgb(64, 64, 64);
-            this.label4.Location = new Point(8, 12);
-            this.label4.Name = "label4";
-            this.label4.Text = "Capture Settings";
-            //
-            // panel1
-            //
-            this.panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.panel1.BackColor = Color.WhiteSmoke;
-            this.panel1.BorderStyle = BorderStyle.FixedSingle;
-            this.panel1.Controls.Add(this.dgvCapture);
-            this.panel1.Controls.Add(this.btnSave);
-            this.panel1.Controls.Add(this.ribbonItem1);
-            this.panel1.Controls.Add(this.label3);
-            this.panel1.Location = new Point(14, 54);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(637, 391);
-            //
-            // btnSave
-            //
-            this.btnSave.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            this.btnSave.Image = Properties.Resources.Save;
-            this.btnSave.ImageAlign = ContentAlignment.TopCenter;
-            this.btnSave.IsFlat = false;
-            this.btnSave.Location = new Point(10, 304);
-            this.btnSave.Margin = new Padding(1);
-            this.btnSave.Name = "btnSave";
-            this.btnSave.Padding = new Padding(2);
-            this.btnSave.Size = new Size(78, 72);
-            this.btnSave.Text = "Save Settings";
-            this.btnSave.TextAlign = ContentAlignment.BottomCenter;
-            this.btnSave.Click += new EventHandler(this.btnSave_Click);
-            //
-            // ribbonItem1
-            //
-            this.ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.ribbonItem1.BackColor = Color.Silver;
-            this.ribbonItem1.Cursor = Cursors.Hand;
-            this.ribbonItem1.Image = Properties.Resources.Close_Window;
-            this.ribbonItem1.Location = new Point(606, 0);
-            this.ribbonItem1.Margin = new Padding(0);
-            this.ribbonItem1.Name = "ribbonItem1";
-            this.ribbonItem1.Size = new Size(29, 29);
-            this.ribbonItem1.TabStop = false;
-            this.ribbonItem1.Click += new EventHandler(this.ribbonItem1_Click);
-            //
-            // label3
-            //
-            this.label3.BackColor = Color.Silver;
-            this.label3.Dock = DockStyle.Top;
-            this.label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label3.Name = "label3";
-            this.label3.Size = new Size(635, 29);
-            this.label3.Text = "Capture Items";
-            this.label3.TextAlign = ContentAlignment.MiddleLeft;
+            this.btnSave = ScreenFrame.AddButton(this.panel1, "btnSave", "Save Settings", Properties.Resources.Save, 10, this.btnSave_Click);
             //
             // CaptureItems
             //
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add(this.label4);
-            this.Controls.Add(this.panel1);
             this.Name = "CaptureItems";
             this.Size = new Size(659, 457);
             this.panel1.ResumeLayout(false);
@@ -196,18 +136,7 @@ namespace VMRClient_V2
 
         private void ribbonItem1_Click(object sender, EventArgs e)
         {
-            if (!SettingsSaved)
-            {
-                DialogResult dlgresult = MessageWindow.ShowBox("Please make sure you have saved any changes made to " + "\n" + "the settings. Are you sure you wish to continue?", "", MessageBoxButtons.YesNo, MessageWindow.MessageBoxIcon.Exclamation);
-                if (dlgresult == DialogResult.Yes)
-                {
-                    VMRClient_V2.Controls.navigation2.ShowInPlaceOf(this);
-                }
-            }
-            else
-            {
-                VMRClient_V2.Controls.navigation2.ShowInPlaceOf(this);
-            }
+            VMRClient_V2.Controls.navigation2.CloseSettings(this, SettingsSaved);
         }
     }
 }

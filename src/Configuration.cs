@@ -50,8 +50,6 @@ namespace VMRClient_V2
             this.panel2 = new Panel();
             this.label3 = new Label();
             this.ribbonItem1 = new mRibbon.RibbonItem();
-            this.btnSave = new mRibbon.RibbonButton();
-            this.btnTestConnection = new mRibbon.RibbonButton();
             this.cbMailClient = new ComboBox();
             this.txtBureauEmail = new TextBox();
             this.txtEmailAddress = new TextBox();
@@ -63,6 +61,9 @@ namespace VMRClient_V2
             this.panel1.SuspendLayout();
             ((ISupportInitialize)(this.ribbonItem1)).BeginInit();
             this.SuspendLayout();
+            ScreenFrame.Build(this, this.label4, this.panel1, this.label3, this.ribbonItem1, "Client Settings", "Mail and Database", this.ribbonItem1_Click);
+            this.panel1.AutoScroll = true;
+            this.panel1.Controls.Add(this.panel2);
             //
             // panel2
             //
@@ -81,67 +82,13 @@ namespace VMRClient_V2
             this.txtSMTPPassword.UseSystemPasswordChar = true;
             AddField("SMTP Password:", this.txtSMTPPassword, "txtSMTPPassword", 5);
             AddField("Default Mail Profile:", this.txtDefaultMailProfile, "txtDefaultMailProfile", 6);
-            //
-            // label4
-            //
-            this.label4.AutoSize = true;
-            this.label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label4.ForeColor = Color.FromArgb(64, 64, 64);
-            this.label4.Location = new Point(8, 12);
-            this.label4.Name = "label4";
-            this.label4.Text = "Client Settings";
-            //
-            // panel1
-            //
-            this.panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.panel1.AutoScroll = true;
-            this.panel1.BackColor = Color.WhiteSmoke;
-            this.panel1.BorderStyle = BorderStyle.FixedSingle;
-            this.panel1.Controls.Add(this.panel2);
-            this.panel1.Controls.Add(this.btnSave);
-            this.panel1.Controls.Add(this.btnTestConnection);
-            this.panel1.Controls.Add(this.ribbonItem1);
-            this.panel1.Controls.Add(this.label3);
-            this.panel1.Location = new Point(14, 54);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(637, 391);
-            //
-            // btnSave, btnTestConnection
-            //
-            SetButton(this.btnSave, "btnSave", "Save Settings", Properties.Resources.Save, 10);
-            this.btnSave.Click += new EventHandler(this.btnSave_Click);
-            SetButton(this.btnTestConnection, "btnTestConnection", "Test Connection", Properties.Resources.Database_connected, 92);
-            this.btnTestConnection.Click += new EventHandler(this.btnTestConnection_Click);
-            //
-            // ribbonItem1
-            //
-            this.ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.ribbonItem1.BackColor = Color.Silver;
-            this.ribbonItem1.Cursor = Cursors.Hand;
-            this.ribbonItem1.Image = Properties.Resources.Close_Window;
-            this.ribbonItem1.Location = new Point(606, 0);
-            this.ribbonItem1.Margin = new Padding(0);
-            this.ribbonItem1.Name = "ribbonItem1";
-            this.ribbonItem1.Size = new Size(29, 29);
-            this.ribbonItem1.TabStop = false;
-            this.ribbonItem1.Click += new EventHandler(this.ribbonItem1_Click);
-            //
-            // label3
-            //
-            this.label3.BackColor = Color.Silver;
-            this.label3.Dock = DockStyle.Top;
-            this.label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label3.Name = "label3";
-            this.label3.Size = new Size(635, 29);
-            this.label3.Text = "Mail and Database";
-            this.label3.TextAlign = ContentAlignment.MiddleLeft;
+            this.btnSave = ScreenFrame.AddButton(this.panel1, "btnSave", "Save Settings", Properties.Resources.Save, 10, this.btnSave_Click);
+            this.btnTestConnection = ScreenFrame.AddButton(this.panel1, "btnTestConnection", "Test Connection", Properties.Resources.Database_connected, 92, this.btnTestConnection_Click);
             //
             // Configuration
             //
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add(this.label4);
-            this.Controls.Add(this.panel1);
             this.Name = "Configuration";
             this.Size = new Size(659, 457);
             this.panel2.ResumeLayout(false);
@@ -166,21 +113,6 @@ namespace VMRClient_V2
             input.TabIndex = row;
             this.panel2.Controls.Add(label);
             this.panel2.Controls.Add(input);
-        }
-
-        private static void SetButton(mRibbon.RibbonButton button, string name, string text, Image image, int x)
-        {
-            button.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            button.Image = image;
-            button.ImageAlign = ContentAlignment.TopCenter;
-            button.IsFlat = false;
-            button.Location = new Point(x, 304);
-            button.Margin = new Padding(1);
-            button.Name = name;
-            button.Padding = new Padding(2);
-            button.Size = new Size(78, 72);
-            button.Text = text;
-            button.TextAlign = ContentAlignment.BottomCenter;
         }
 
         private void btnSave_Click(object sender, EventArgs e)
@@ -229,18 +161,7 @@ namespace VMRClient_V2
 
         private void ribbonItem1_Click(object sender, EventArgs e)
         {
-            if (!SettingsSaved)
-            {
-                DialogResult dlgresult = MessageWindow.ShowBox("Please make sure you have saved any changes made to " + "\n" + "the settings. Are you sure you wish to continue?", "", MessageBoxButtons.YesNo, MessageWindow.MessageBoxIcon.Exclamation);
-                if (dlgresult == DialogResult.Yes)
-                {
-                    VMRClient_V2.Controls.navigation2.ShowInPlaceOf(this);
-                }
-            }
-            else
-            {
-                VMRClient_V2.Controls.navigation2.ShowInPlaceOf(this);
-            }
+            VMRClient_V2.Controls.navigation2.CloseSettings(this, SettingsSaved);
         }
     }
 }

@@ -37,6 +37,8 @@ namespace VMRClient_V2
             ((ISupportInitialize)(this.ribbonItem1)).BeginInit();
             ((ISupportInitialize)(this.dgvLogs)).BeginInit();
             this.SuspendLayout();
+            ScreenFrame.Build(this, this.label4, this.panel1, this.label3, this.ribbonItem1, "Error Logs", "Today's log", this.ribbonItem1_Click);
+            this.panel1.Controls.Add(this.dgvLogs);
             //
             // dgvLogs
             //
@@ -55,56 +57,10 @@ namespace VMRClient_V2
             this.dgvLogs.Size = new Size(623, 347);
             this.dgvLogs.TabIndex = 1;
             //
-            // label4
-            //
-            this.label4.AutoSize = true;
-            this.label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label4.ForeColor = Color.FromArgb(64, 64, 64);
-            this.label4.Location = new Point(8, 12);
-            this.label4.Name = "label4";
-            this.label4.Text = "Error Logs";
-            //
-            // panel1
-            //
-            this.panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.panel1.BackColor = Color.WhiteSmoke;
-            this.panel1.BorderStyle = BorderStyle.FixedSingle;
-            this.panel1.Controls.Add(this.dgvLogs);
-            this.panel1.Controls.Add(this.ribbonItem1);
-            this.panel1.Controls.Add(this.label3);
-            this.panel1.Location = new Point(14, 54);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(637, 391);
-            //
-            // ribbonItem1
-            //
-            this.ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.ribbonItem1.BackColor = Color.Silver;
-            this.ribbonItem1.Cursor = Cursors.Hand;
-            this.ribbonItem1.Image = Properties.Resources.Close_Window;
-            this.ribbonItem1.Location = new Point(606, 0);
-            this.ribbonItem1.Margin = new Padding(0);
-            this.ribbonItem1.Name = "ribbonItem1";
-            this.ribbonItem1.Size = new Size(29, 29);
-            this.ribbonItem1.TabStop = false;
-            this.ribbonItem1.Click += new EventHandler(this.ribbonItem1_Click);
-            //
-            // label3
-            //
-            this.label3.BackColor = Color.Silver;
-            this.label3.Dock = DockStyle.Top;
-            this.label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label3.Name = "label3";
-            this.label3.Size = new Size(635, 29);
-            this.label3.Text = "Today's log";
-            this.label3.TextAlign = ContentAlignment.MiddleLeft;
-            //
             // LogViewer
             //
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add(this.label4);
-            this.Controls.Add(this.panel1);
             this.Name = "LogViewer";
             this.Size = new Size(659, 457);
             this.panel1.ResumeLayout(false);

@@ -51,49 +51,9 @@ namespace VMRClient_V2
             ((ISupportInitialize)(ribbonItem1)).BeginInit();
             ((ISupportInitialize)(dgvItems)).BeginInit();
             SuspendLayout();
-            //
-            // label4
-            //
-            label4.AutoSize = true;
-            label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            label4.ForeColor = Color.FromArgb(64, 64, 64);
-            label4.Location = new Point(8, 12);
-            label4.Name = "label4";
-            label4.Text = "Manage " + Properties.Settings.Default.BatchDesc;
-            //
-            // panel1
-            //
-            panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            panel1.BackColor = Color.WhiteSmoke;
-            panel1.BorderStyle = BorderStyle.FixedSingle;
+            ScreenFrame.Build(this, label4, panel1, label3, ribbonItem1, "Manage " + Properties.Settings.Default.BatchDesc, "", ribbonItem1_Click);
             panel1.Controls.Add(dgvItems);
             panel1.Controls.Add(lblStatus);
-            panel1.Controls.Add(ribbonItem1);
-            panel1.Controls.Add(label3);
-            panel1.Location = new Point(14, 54);
-            panel1.Name = "panel1";
-            panel1.Size = new Size(637, 391);
-            //
-            // label3
-            //
-            label3.BackColor = Color.Silver;
-            label3.Dock = DockStyle.Top;
-            label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            label3.Name = "label3";
-            label3.Size = new Size(635, 29);
-            label3.TextAlign = ContentAlignment.MiddleLeft;
-            //
-            // ribbonItem1
-            //
-            ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            ribbonItem1.BackColor = Color.Silver;
-            ribbonItem1.Cursor = Cursors.Hand;
-            ribbonItem1.Image = Properties.Resources.Close_Window;
-            ribbonItem1.Location = new Point(606, 0);
-            ribbonItem1.Name = "ribbonItem1";
-            ribbonItem1.Size = new Size(29, 29);
-            ribbonItem1.TabStop = false;
-            ribbonItem1.Click += new EventHandler(ribbonItem1_Click);
             //
             // lblStatus
             //
@@ -114,18 +74,16 @@ namespace VMRClient_V2
             dgvItems.Location = new Point(8, 56);
             dgvItems.Name = "dgvItems";
             dgvItems.Size = new Size(620, 244);
-            btnRemove = AddButton("btnRemove", "Remove Item", Properties.Resources.Small_Close, 10, btnRemove_Click);
-            btnPrint = AddButton("btnPrint", "Print Sheets", Properties.Resources.Printer, 92, btnPrint_Click);
-            btnQueue = AddButton("btnQueue", "Queue", Properties.Resources.uploadedfolder, 174, btnQueue_Click);
-            btnSubmit = AddButton("btnSubmit", "Submit", Properties.Resources.Upload, 256, btnSubmit_Click);
-            btnEmail = AddButton("btnEmail", "Submit by Email", Properties.Resources.Email, 338, btnEmail_Click);
+            btnRemove = ScreenFrame.AddButton(panel1, "btnRemove", "Remove Item", Properties.Resources.Small_Close, 10, btnRemove_Click);
+            btnPrint = ScreenFrame.AddButton(panel1, "btnPrint", "Print Sheets", Properties.Resources.Printer, 92, btnPrint_Click);
+            btnQueue = ScreenFrame.AddButton(panel1, "btnQueue", "Queue", Properties.Resources.uploadedfolder, 174, btnQueue_Click);
+            btnSubmit = ScreenFrame.AddButton(panel1, "btnSubmit", "Submit", Properties.Resources.Upload, 256, btnSubmit_Click);
+            btnEmail = ScreenFrame.AddButton(panel1, "btnEmail", "Submit by Email", Properties.Resources.Email, 338, btnEmail_Click);
             //
             // ManageData
             //
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            Controls.Add(label4);
-            Controls.Add(panel1);
             Name = "ManageData";
             Size = new Size(659, 457);
             panel1.ResumeLayout(false);
@@ -133,23 +91,6 @@ namespace VMRClient_V2
             ((ISupportInitialize)(dgvItems)).EndInit();
             ResumeLayout(false);
             PerformLayout();
-        }
-
-        private mRibbon.RibbonButton AddButton(string name, string text, Image image, int x, EventHandler click)
-        {
-            var button = new mRibbon.RibbonButton();
-            button.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            button.Image = image;
-            button.ImageAlign = ContentAlignment.TopCenter;
-            button.Location = new Point(x, 304);
-            button.Name = name;
-            button.Padding = new Padding(2);
-            button.Size = new Size(78, 72);
-            button.Text = text;
-            button.TextAlign = ContentAlignment.BottomCenter;
-            button.Click += click;
-            panel1.Controls.Add(button);
-            return button;
         }
 
         protected override void OnLoad(EventArgs e)

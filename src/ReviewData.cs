@@ -35,49 +35,8 @@ namespace VMRClient_V2
             ((ISupportInitialize)(ribbonItem1)).BeginInit();
             ((ISupportInitialize)(dgvItems)).BeginInit();
             SuspendLayout();
-            //
-            // label4
-            //
-            label4.AutoSize = true;
-            label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            label4.ForeColor = Color.FromArgb(64, 64, 64);
-            label4.Location = new Point(8, 12);
-            label4.Name = "label4";
-            label4.Text = "Review " + Properties.Settings.Default.CatDescription;
-            //
-            // panel1
-            //
-            panel1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            panel1.BackColor = Color.WhiteSmoke;
-            panel1.BorderStyle = BorderStyle.FixedSingle;
+            ScreenFrame.Build(this, label4, panel1, label3, ribbonItem1, "Review " + Properties.Settings.Default.CatDescription, Properties.Settings.Default.CatDescription, ribbonItem1_Click);
             panel1.Controls.Add(dgvItems);
-            panel1.Controls.Add(ribbonItem1);
-            panel1.Controls.Add(label3);
-            panel1.Location = new Point(14, 54);
-            panel1.Name = "panel1";
-            panel1.Size = new Size(637, 391);
-            //
-            // label3
-            //
-            label3.BackColor = Color.Silver;
-            label3.Dock = DockStyle.Top;
-            label3.Font = new Font("Calibri", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            label3.Name = "label3";
-            label3.Size = new Size(635, 29);
-            label3.Text = Properties.Settings.Default.CatDescription;
-            label3.TextAlign = ContentAlignment.MiddleLeft;
-            //
-            // ribbonItem1
-            //
-            ribbonItem1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            ribbonItem1.BackColor = Color.Silver;
-            ribbonItem1.Cursor = Cursors.Hand;
-            ribbonItem1.Image = Properties.Resources.Close_Window;
-            ribbonItem1.Location = new Point(606, 0);
-            ribbonItem1.Name = "ribbonItem1";
-            ribbonItem1.Size = new Size(29, 29);
-            ribbonItem1.TabStop = false;
-            ribbonItem1.Click += new EventHandler(ribbonItem1_Click);
             //
             // dgvItems
             //
@@ -96,8 +55,6 @@ namespace VMRClient_V2
             //
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            Controls.Add(label4);
-            Controls.Add(panel1);
             Name = "ReviewData";
             Size = new Size(659, 457);
             panel1.ResumeLayout(false);

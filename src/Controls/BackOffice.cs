@@ -356,31 +356,7 @@ namespace VMRClient_V2.Controls
 
         private void ribbonItem1_Click(object sender, EventArgs e)
         {
-            if (!SettingsSaved)
-            {
-               System.Windows.Forms.DialogResult dlgresult = MessageWindow.ShowBox("Please make sure you have saved any changes made to " + "\n" + "the settings. Are you sure you wish to continue?", "", MessageBoxButtons.YesNo,MessageWindow.MessageBoxIcon.Exclamation);
-               if (dlgresult == DialogResult.Yes)
-               {
-                   CloseWindow();
-               }
-            }
-            else
-            {
-                CloseWindow();
-            }
-        }
-
-        private void CloseWindow()
-        {
-            var nav = new Controls.navigation2();
-            nav.Visible = true;
-            nav.Dock = DockStyle.Fill;
-            // The navigation control must be added before Dispose, because disposing removes this
-            // control from Parent.
-            Parent.Controls.Add(nav);
-            GC.Collect();
-            Dispose();
-            classes.Matrix.HighlightButton("ribbonButton9");
+            navigation2.CloseSettings(this, SettingsSaved);
         }
 
         /// <summary>

@@ -19,8 +19,8 @@ namespace VMRClient_V2.Controls
         }
 
         /// <summary>
-        /// Puts the home view in place of a screen, as BackOffice.CloseWindow does: the screen is
-        /// disposed and Main Menu is pressed.
+        /// Puts the home view in place of a screen that is closed: the screen is disposed and Main
+        /// Menu is pressed.
         /// </summary>
         internal static void ShowInPlaceOf(Control screen)
         {
@@ -35,21 +35,30 @@ namespace VMRClient_V2.Controls
             classes.Matrix.HighlightButton("ribbonButton9");
         }
 
+        /// <summary>
+        /// Closes a settings screen from its close button: unless its changes were saved, the user
+        /// is asked first.
+        /// </summary>
+        internal static void CloseSettings(Control screen, bool settingsSaved)
+        {
+            if (!settingsSaved)
+            {
+                DialogResult dlgresult = MessageWindow.ShowBox("Please make sure you have saved any changes made to " + "\n" + "the settings. Are you sure you wish to continue?", "", MessageBoxButtons.YesNo, MessageWindow.MessageBoxIcon.Exclamation);
+                if (dlgresult != DialogResult.Yes)
+                {
+                    return;
+                }
+            }
+            ShowInPlaceOf(screen);
+        }
+
         private void InitializeComponent()
         {
             this.label4 = new Label();
             this.label1 = new Label();
             this.btnCreate = new mRibbon.RibbonButton();
             this.SuspendLayout();
-            //
-            // label4
-            //
-            this.label4.AutoSize = true;
-            this.label4.Font = new Font("Calibri", 18F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label4.ForeColor = Color.FromArgb(64, 64, 64);
-            this.label4.Location = new Point(8, 12);
-            this.label4.Name = "label4";
-            this.label4.Text = "Main Menu";
+            ScreenFrame.SetTitle(this.label4, "Main Menu");
             //
             // label1
             //
