@@ -65,19 +65,7 @@ namespace VMRClient_V2
             txtAmendment = AddInput("txtAmendment", "Amendment:");
             txtAmendment.Text = "0";
             LoadCaptureItems();
-            //
-            // dgvItems
-            //
-            dgvItems.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            dgvItems.AllowUserToAddRows = false;
-            dgvItems.AllowUserToDeleteRows = false;
-            dgvItems.ReadOnly = true;
-            dgvItems.RowHeadersVisible = false;
-            dgvItems.BackgroundColor = Color.White;
-            dgvItems.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            dgvItems.Location = new Point(306, 36);
-            dgvItems.Name = "dgvItems";
-            dgvItems.Size = new Size(322, 264);
+            ScreenFrame.SetListGrid(dgvItems, "dgvItems", new Point(306, 36), new Size(322, 264));
             btnAdd = ScreenFrame.AddButton(panel1, "btnAdd", "Add Item", Properties.Resources.AddInfo, 10, btnAdd_Click);
             //
             // AddNewBatch

@@ -74,14 +74,14 @@ namespace VMRClient_V2
             this.panel2.Size = new Size(636, 270);
             this.cbMailClient.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cbMailClient.Items.AddRange(new object[] { "MAPI mail client", "VMRMAPI", "SMTP" });
-            AddField("Mail Client:", this.cbMailClient, "cbMailClient", 0);
-            AddField("Bureau E-mail:", this.txtBureauEmail, "txtBureauEmail", 1);
-            AddField("Your E-mail Address:", this.txtEmailAddress, "txtEmailAddress", 2);
-            AddField("SMTP Server:", this.txtSMTPServer, "txtSMTPServer", 3);
-            AddField("SMTP Username:", this.txtSMTPUsername, "txtSMTPUsername", 4);
+            ScreenFrame.AddField(this.panel2, "Mail Client:", this.cbMailClient, "cbMailClient", 0, 306);
+            ScreenFrame.AddField(this.panel2, "Bureau E-mail:", this.txtBureauEmail, "txtBureauEmail", 1, 306);
+            ScreenFrame.AddField(this.panel2, "Your E-mail Address:", this.txtEmailAddress, "txtEmailAddress", 2, 306);
+            ScreenFrame.AddField(this.panel2, "SMTP Server:", this.txtSMTPServer, "txtSMTPServer", 3, 306);
+            ScreenFrame.AddField(this.panel2, "SMTP Username:", this.txtSMTPUsername, "txtSMTPUsername", 4, 306);
             this.txtSMTPPassword.UseSystemPasswordChar = true;
-            AddField("SMTP Password:", this.txtSMTPPassword, "txtSMTPPassword", 5);
-            AddField("Default Mail Profile:", this.txtDefaultMailProfile, "txtDefaultMailProfile", 6);
+            ScreenFrame.AddField(this.panel2, "SMTP Password:", this.txtSMTPPassword, "txtSMTPPassword", 5, 306);
+            ScreenFrame.AddField(this.panel2, "Default Mail Profile:", this.txtDefaultMailProfile, "txtDefaultMailProfile", 6, 306);
             this.btnSave = ScreenFrame.AddButton(this.panel1, "btnSave", "Save Settings", Properties.Resources.Save, 10, this.btnSave_Click);
             this.btnTestConnection = ScreenFrame.AddButton(this.panel1, "btnTestConnection", "Test Connection", Properties.Resources.Database_connected, 92, this.btnTestConnection_Click);
             //
@@ -97,22 +97,6 @@ namespace VMRClient_V2
             ((ISupportInitialize)(this.ribbonItem1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
-        }
-
-        /// <summary>Places a caption at the left of row <paramref name="row"/> and the input beside it.</summary>
-        private void AddField(string caption, Control input, string name, int row)
-        {
-            var label = new Label();
-            label.AutoSize = true;
-            label.Location = new Point(6, 10 + row * 26);
-            label.Name = "lbl_" + name;
-            label.Text = caption;
-            input.Location = new Point(143, 7 + row * 26);
-            input.Name = name;
-            input.Size = new Size(306, 21);
-            input.TabIndex = row;
-            this.panel2.Controls.Add(label);
-            this.panel2.Controls.Add(input);
         }
 
         private void btnSave_Click(object sender, EventArgs e)

@@ -60,20 +60,8 @@ namespace VMRClient_V2
             lblStatus.AutoSize = true;
             lblStatus.Location = new Point(8, 36);
             lblStatus.Name = "lblStatus";
-            //
-            // dgvItems
-            //
-            dgvItems.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            dgvItems.AllowUserToAddRows = false;
-            dgvItems.AllowUserToDeleteRows = false;
-            dgvItems.ReadOnly = true;
+            ScreenFrame.SetListGrid(dgvItems, "dgvItems", new Point(8, 56), new Size(620, 244));
             dgvItems.MultiSelect = false;
-            dgvItems.RowHeadersVisible = false;
-            dgvItems.BackgroundColor = Color.White;
-            dgvItems.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            dgvItems.Location = new Point(8, 56);
-            dgvItems.Name = "dgvItems";
-            dgvItems.Size = new Size(620, 244);
             btnRemove = ScreenFrame.AddButton(panel1, "btnRemove", "Remove Item", Properties.Resources.Small_Close, 10, btnRemove_Click);
             btnPrint = ScreenFrame.AddButton(panel1, "btnPrint", "Print Sheets", Properties.Resources.Printer, 92, btnPrint_Click);
             btnQueue = ScreenFrame.AddButton(panel1, "btnQueue", "Queue", Properties.Resources.uploadedfolder, 174, btnQueue_Click);

@@ -37,19 +37,7 @@ namespace VMRClient_V2
             SuspendLayout();
             ScreenFrame.Build(this, label4, panel1, label3, ribbonItem1, "Review " + Properties.Settings.Default.CatDescription, Properties.Settings.Default.CatDescription, ribbonItem1_Click);
             panel1.Controls.Add(dgvItems);
-            //
-            // dgvItems
-            //
-            dgvItems.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            dgvItems.AllowUserToAddRows = false;
-            dgvItems.AllowUserToDeleteRows = false;
-            dgvItems.ReadOnly = true;
-            dgvItems.RowHeadersVisible = false;
-            dgvItems.BackgroundColor = Color.White;
-            dgvItems.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            dgvItems.Location = new Point(8, 36);
-            dgvItems.Name = "dgvItems";
-            dgvItems.Size = new Size(620, 346);
+            ScreenFrame.SetListGrid(dgvItems, "dgvItems", new Point(8, 36), new Size(620, 346));
             //
             // ReviewData
             //

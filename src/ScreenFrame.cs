@@ -59,6 +59,41 @@ namespace VMRClient_V2
             title.Text = text;
         }
 
+        /// <summary>
+        /// Puts <paramref name="input"/> on row <paramref name="row"/> of a settings panel, with its
+        /// caption at the left.
+        /// </summary>
+        public static T AddField<T>(Panel panel, string caption, T input, string name, int row, int width) where T : Control
+        {
+            var label = new Label();
+            label.AutoSize = true;
+            label.Location = new Point(6, 10 + row * 26);
+            label.Name = "lbl_" + name;
+            label.Text = caption;
+            input.Location = new Point(143, 7 + row * 26);
+            input.Name = name;
+            input.Size = new Size(width, 21);
+            input.TabIndex = row;
+            panel.Controls.Add(label);
+            panel.Controls.Add(input);
+            return input;
+        }
+
+        /// <summary>Makes <paramref name="grid"/> a read-only list that selects whole rows and grows with the panel.</summary>
+        public static void SetListGrid(DataGridView grid, string name, Point location, Size size)
+        {
+            grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            grid.AllowUserToAddRows = false;
+            grid.AllowUserToDeleteRows = false;
+            grid.ReadOnly = true;
+            grid.RowHeadersVisible = false;
+            grid.BackgroundColor = Color.White;
+            grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            grid.Location = location;
+            grid.Name = name;
+            grid.Size = size;
+        }
+
         /// <summary>Adds a large button, its image above its text, at <paramref name="x"/> along the bottom of the panel.</summary>
         public static mRibbon.RibbonButton AddButton(Panel panel, string name, string text, Image image, int x, EventHandler click)
         {

@@ -76,14 +76,14 @@ namespace VMRClient_V2
             this.panel2.Location = new Point(-1, 30);
             this.panel2.Name = "panel2";
             this.panel2.Size = new Size(636, 270);
-            this.txtAuthID = AddField("Authority ID:", "txtAuthID", 0, 200);
-            this.txtAuthName = AddField("Authority Name:", "txtAuthName", 1, 200);
-            this.txtDepartment = AddField("Department:", "txtDepartment", 2, 200);
-            this.txtPrefix = AddField("Prefix:", "txtPrefix", 3, 200);
-            this.txtVMRClientID = AddField("VMR Client ID:", "txtVMRClientID", 4, 200);
-            this.txtBatchDesc = AddField("Batch Description:", "txtBatchDesc", 5, 200);
-            this.txtCatDescription = AddField("Catalogue Description:", "txtCatDescription", 6, 200);
-            this.txtBackOfficeConnectionString = AddField("Back Office Connection:", "txtBackOfficeConnectionString", 7, 460);
+            this.txtAuthID = ScreenFrame.AddField(this.panel2, "Authority ID:", new TextBox(), "txtAuthID", 0, 200);
+            this.txtAuthName = ScreenFrame.AddField(this.panel2, "Authority Name:", new TextBox(), "txtAuthName", 1, 200);
+            this.txtDepartment = ScreenFrame.AddField(this.panel2, "Department:", new TextBox(), "txtDepartment", 2, 200);
+            this.txtPrefix = ScreenFrame.AddField(this.panel2, "Prefix:", new TextBox(), "txtPrefix", 3, 200);
+            this.txtVMRClientID = ScreenFrame.AddField(this.panel2, "VMR Client ID:", new TextBox(), "txtVMRClientID", 4, 200);
+            this.txtBatchDesc = ScreenFrame.AddField(this.panel2, "Batch Description:", new TextBox(), "txtBatchDesc", 5, 200);
+            this.txtCatDescription = ScreenFrame.AddField(this.panel2, "Catalogue Description:", new TextBox(), "txtCatDescription", 6, 200);
+            this.txtBackOfficeConnectionString = ScreenFrame.AddField(this.panel2, "Back Office Connection:", new TextBox(), "txtBackOfficeConnectionString", 7, 460);
             this.chkXmlExport = AddCheck("Export as XML", "chkXmlExport", 0);
             this.chkIndexing = AddCheck("Indexing", "chkIndexing", 1);
             this.chkLogging = AddCheck("Logging", "chkLogging", 2);
@@ -103,24 +103,6 @@ namespace VMRClient_V2
             ((ISupportInitialize)(this.ribbonItem1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
-        }
-
-        /// <summary>Adds a caption and a text box on row <paramref name="row"/> of the left column.</summary>
-        private TextBox AddField(string caption, string name, int row, int width)
-        {
-            var label = new Label();
-            label.AutoSize = true;
-            label.Location = new Point(6, 10 + row * 26);
-            label.Name = "lbl_" + name;
-            label.Text = caption;
-            var input = new TextBox();
-            input.Location = new Point(143, 7 + row * 26);
-            input.Name = name;
-            input.Size = new Size(width, 20);
-            input.TabIndex = row;
-            this.panel2.Controls.Add(label);
-            this.panel2.Controls.Add(input);
-            return input;
         }
 
         /// <summary>Adds a check box on row <paramref name="row"/> of the right column.</summary>

@@ -57,19 +57,7 @@ namespace VMRClient_V2.Controls
             txtSearch.Location = new Point(80, 40);
             txtSearch.Name = "txtSearch";
             txtSearch.Size = new Size(306, 20);
-            //
-            // dgvResults
-            //
-            dgvResults.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            dgvResults.AllowUserToAddRows = false;
-            dgvResults.AllowUserToDeleteRows = false;
-            dgvResults.ReadOnly = true;
-            dgvResults.RowHeadersVisible = false;
-            dgvResults.BackgroundColor = Color.White;
-            dgvResults.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            dgvResults.Location = new Point(8, 90);
-            dgvResults.Name = "dgvResults";
-            dgvResults.Size = new Size(620, 210);
+            ScreenFrame.SetListGrid(dgvResults, "dgvResults", new Point(8, 90), new Size(620, 210));
             btnSearch = ScreenFrame.AddButton(panel1, "btnSearch", "Search", Properties.Resources.Search, 10, btnSearch_Click);
             //
             // Search
